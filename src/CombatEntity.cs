@@ -10,7 +10,7 @@ using System;
 [Serializable]
 public class CombatEntity
 {
-    public enum EntityArchetype { Infantry, Vehicle, Equipment, CoverObject, VehicleInteractPoint }
+    public enum EntityArchetype { Infantry, Vehicle, Equipment, CoverObject, VehicleInteractPoint, Turret }
     // Archetype distinguishes between prefabs for vehicles and infantry.
     public EntityArchetype archetype;
     public string name;

@@ -95,7 +95,7 @@ public class EquipmentSelection : MonoBehaviour
         // auxiliary dropdowns, each keeping the index's order.
         foreach (SupportEquip equipListOne in Indexes.auxSupportGear.Values)
         {
-            if (equipListOne.requirement == SupportEquip.SizeRequirement.Basic)
+            if (equipListOne.requirement == SupportEquip.SizeRequirement.Primary)
             {
                 permittedActiveSupport.Add(equipListOne);
                 TMP_Dropdown.OptionData toOption = new TMP_Dropdown.OptionData(equipListOne.equipName);

@@ -84,7 +84,7 @@ public static class Indexes
         // Starts with a full magazine and three more magazines in reserve, so 15 loaded and 45 in
         // reserve.
         newWeapon.magazineRounds = newWeapon.magazineCap;
-        newWeapon.reserveRounds = newWeapon.magazineCap * 3;
+        newWeapon.reserveRounds = (short)(newWeapon.magazineCap * 3);
         newWeapon.magazineReloadDelay = 2.0f;
         newWeapon.range = 5;
         newWeapon.velocity = 10;
@@ -101,7 +101,7 @@ public static class Indexes
         newWeapon2.fireRate = 0.03f;
         newWeapon2.magazineCap = 30;
         newWeapon2.magazineRounds = newWeapon2.magazineCap;
-        newWeapon2.reserveRounds = newWeapon2.magazineCap * 3;
+        newWeapon2.reserveRounds = (short)(newWeapon2.magazineCap * 3);
         newWeapon2.magazineReloadDelay = 2.0f; //seconds
         newWeapon2.accuracy = 0.07f; //total angle of max error (positive and negative)
         newWeapon2.recoilPerShot = 0.025f; //added to accuracy, capped
@@ -121,7 +121,7 @@ public static class Indexes
         newWeapon3.fireRate = 0.05f;
         newWeapon3.magazineCap = 30;
         newWeapon3.magazineRounds = newWeapon3.magazineCap;
-        newWeapon3.reserveRounds = newWeapon3.magazineCap * 3;
+        newWeapon3.reserveRounds = (short)(newWeapon3.magazineCap * 3);
         newWeapon3.magazineReloadDelay = 2.0f; //seconds
         newWeapon3.accuracy = 0.05f; //total angle of max error (positive and negative)
         newWeapon3.recoilPerShot = 0.025f; //added to accuracy, capped
@@ -166,7 +166,7 @@ public static class Indexes
         newWeapon4.fireRate = 1f;
         newWeapon4.magazineCap = 5;
         newWeapon4.magazineRounds = newWeapon4.magazineCap;
-        newWeapon4.reserveRounds = newWeapon4.magazineCap * 3;
+        newWeapon4.reserveRounds = (short)(newWeapon4.magazineCap * 3);
         newWeapon4.magazineReloadDelay = 2.0f; //seconds
         newWeapon4.accuracy = 0.00f; //total angle of max error (positive and negative)
         newWeapon4.recoilPerShot = 0.05f; //added to accuracy, capped
@@ -186,7 +186,7 @@ public static class Indexes
         newWeapon5.fireRate = 0.03f;
         newWeapon5.magazineCap = 500;
         newWeapon5.magazineRounds = newWeapon5.magazineCap;
-        newWeapon5.reserveRounds = newWeapon5.magazineCap * 3;
+        newWeapon5.reserveRounds = (short)(newWeapon5.magazineCap * 3);
         newWeapon5.magazineReloadDelay = 4.0f; //seconds
         newWeapon5.accuracy = 0.07f; //total angle of max error (positive and negative)
         newWeapon5.recoilPerShot = 0.025f; //added to accuracy, capped
@@ -207,7 +207,7 @@ public static class Indexes
         newWeapon51.fireRate = 0.05f;
         newWeapon51.magazineCap = 300;
         newWeapon51.magazineRounds = newWeapon51.magazineCap;
-        newWeapon51.reserveRounds = newWeapon51.magazineCap * 3;
+        newWeapon51.reserveRounds = (short)(newWeapon51.magazineCap * 3);
         newWeapon51.magazineReloadDelay = 4.0f; //seconds
         newWeapon51.accuracy = 0.05f; //total angle of max error (positive and negative)
         newWeapon51.recoilPerShot = 0.025f; //added to accuracy, capped
@@ -227,7 +227,7 @@ public static class Indexes
         newWeapon52.fireRate = 1.5f;
         newWeapon52.magazineCap = 5;
         newWeapon52.magazineRounds = newWeapon52.magazineCap;
-        newWeapon52.reserveRounds = newWeapon52.magazineCap * 3;
+        newWeapon52.reserveRounds = (short)(newWeapon52.magazineCap * 3);
         newWeapon52.magazineReloadDelay = 3.0f; //seconds
         newWeapon52.accuracy = 0.00f; //total angle of max error (positive and negative)
         newWeapon52.recoilPerShot = 0.05f; //added to accuracy, capped
@@ -248,7 +248,7 @@ public static class Indexes
         newWeapon6.fireRate = 0.05f; //per second effective rate, since it's a beam
         newWeapon6.magazineCap = 15;
         newWeapon6.magazineRounds = newWeapon6.magazineCap;
-        newWeapon6.reserveRounds = newWeapon6.magazineCap * 3;
+        newWeapon6.reserveRounds = (short)(newWeapon6.magazineCap * 3);
         newWeapon6.magazineReloadDelay = 2.0f; //seconds
         newWeapon6.accuracy = 0.00f; //total angle of max error (positive and negative)
         newWeapon6.recoilPerShot = 0.00f; //added to accuracy, capped

@@ -33,7 +33,7 @@ public class OrientationDisplay : MonoBehaviour
         {
             locationText.text = Master.staticMaster.campaignMaster.activePlanet.planetName;
         }
-        else if(Master.staticMaster.currentScope == Master.GameScale.System)
+        else if(Master.staticMaster.currentScope == Master.GameScale.Space)
         {
             locationText.text = Master.staticMaster.campaignMaster.activeSystem.systemName;
         }

@@ -1,0 +1,46 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+    [Fact]
+    public void C1_FirstStartCreatesAndSavesACampaign()
+    {
+        using var play = new Play().Start();
+        play.Run("wait 5");
+
+        var campaign = Master.staticMaster.campaignMaster;
+        Assert.InRange(campaign.activeSystem.planetsList.Count, 1, 3);
+        string[] files = Directory.GetFiles(play.SaveFolder).Select(Path.GetFileName).ToArray();
+        Assert.Contains("debugcharactername.cmp", files);
+        Assert.Contains(campaign.activeSystem.systemName + ".sol", files);
+        foreach (string planet in campaign.activeSystem.planetsList.Keys) Assert.Contains(planet + ".pln", files);
+        Assert.True(Master.staticMaster.playerCharacter != null && campaign.playerParty.squadsList.squads.Count == 1);
+
+        GameObject token = Play.Find("PlayerPlanetObject");
+        Assert.True(token.GetComponent<SpriteRenderer>().enabled);
+        Assert.Equal(BoardControl.VectorFromAddress(campaign.playerParty.location).x, token.transform.position.x);
+        Assert.Contains("tiles: 6241 shown", play.Run("show"));
+        Assert.Equal(0, Engine.ErrorCount);
+    }
+
+    [Fact]
+    public void C2_LaterStartLoadsTheSavedCampaign()
+    {
+        using var play = new Play().Start();
+        play.Run("wait 5");
+        string system = Master.staticMaster.campaignMaster.activeSystem.systemName;
+        string planet = Master.staticMaster.campaignMaster.activePlanet.planetName;
+        Vector3 spot = Play.Find("PlayerPlanetObject").transform.position;
+
+        play.Start();
+        play.Run("wait 5");
+
+        Assert.Equal(system, Master.staticMaster.campaignMaster.activeSystem.systemName);
+        Assert.Equal(planet, Master.staticMaster.campaignMaster.activePlanet.planetName);
+        Assert.Equal(spot, Play.Find("PlayerPlanetObject").transform.position);
+        Assert.Equal(0, Engine.ErrorCount);
+    }
+}
