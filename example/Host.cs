@@ -113,14 +113,15 @@ public class Host
                 if (renderer != null && renderer.enabled) tilesShown++; else tilesHidden++;
                 continue;
             }
-            string drawn = renderer == null ? "" : renderer.enabled ? " renderer on" : " renderer off";
+            string drawn = renderer == null ? "" : (renderer.enabled ? " renderer on " : " renderer off ") + renderer.material.color;
             output.WriteLine($"{go.name} at {go.transform.position}{drawn} [{string.Join(", ", game.Select(c => c.GetType().Name))}]");
         }
         output.WriteLine($"tiles: {tilesShown} shown, {tilesHidden} hidden");
         foreach (GameObject go in Engine.SceneObjects.Where(g => g.activeInHierarchy))
         {
             TextMeshProUGUI text = go.GetComponent<TextMeshProUGUI>();
-            if (text != null && text.enabled) output.WriteLine($"text {go.name}: {text.text}");
+            string path = go.transform.parent == null ? go.name : go.transform.root.name + "/" + go.name;
+            if (text != null && text.enabled) output.WriteLine($"text {path}: {text.text}{(text.alpha == 0 ? " (hidden)" : "")}");
         }
     }
 

@@ -2,7 +2,9 @@
 // Art is blank.
 using System;
 using UnityEngine;
+using TMPro;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 public static class Scenes
 {
@@ -34,6 +36,69 @@ public static class Scenes
         return box;
     }
 
+    static TextMeshProUGUI Text(string name, GameObject parent, string text = "")
+    {
+        TextMeshProUGUI label = Make(name, parent).AddComponent<TextMeshProUGUI>();
+        label.text = text;
+        return label;
+    }
+
+    /// <summary>A name label that stays upright over its host.</summary>
+    static void Label(GameObject host)
+    {
+        CampaignDisplayTag tag = host.AddComponent<CampaignDisplayTag>();
+        tag.hostObject = host;
+        tag.anchor = Make("Label Anchor", host).transform;
+        tag.labelText = Text("Label", tag.anchor.gameObject);
+    }
+
+    /// <summary>The campaign GUI: orientation labels, main menu, formation and equipment screens. Returns the main menu.</summary>
+    static GameObject CampaignGui(GameObject gui)
+    {
+        GUIMasterScript screens = gui.AddComponent<GUIMasterScript>();
+        OrientationDisplay orientation = gui.AddComponent<OrientationDisplay>();
+        orientation.nameText = Text("Name Text", gui);
+        orientation.locationText = Text("Location Text", gui);
+
+        GameObject menu = Make("Main Menu", gui, false);
+        InGameMenu buttons = menu.AddComponent<InGameMenu>();
+        GameObject saveButton = Make("Save Button", menu);
+        buttons.saveButtonRendering = saveButton.AddComponent<Image>();
+        buttons.saveLabel = Text("Save Label", saveButton, "Save Game");
+        screens.mainMenu = menu;
+
+        GameObject formation = Make("Formation Screen", gui, false);
+        FormationGUI squads = formation.AddComponent<FormationGUI>();
+        squads.squadPanel = Make("Squad Panel", formation);
+        squads.positionPanel = Make("Position Panel", formation);
+        squads.squadButtonPlate = Prefab("Squad Button Plate", true);
+        Text("Plate Text", squads.squadButtonPlate);
+        squads.positionButtonPlate = Prefab("Position Button Plate", true);
+        Text("Plate Text", squads.positionButtonPlate);
+        squads.debugSquadButton = Make("Squad Button", squads.squadPanel);
+        Text("Squad Button Text", squads.debugSquadButton);
+        squads.debugPositionButton = Make("Position Button", squads.positionPanel);
+        Text("Position Button Text", squads.debugPositionButton);
+        squads.activeRenameTarget = Text("Rename Target", formation);
+        screens.formationScreen = formation;
+
+        GameObject equipment = Make("Equipment Screen", formation);
+        EquipmentSelection selection = equipment.AddComponent<EquipmentSelection>();
+        selection.armorDropdown = Make("Armor Dropdown", equipment).AddComponent<TMP_Dropdown>();
+        selection.primaryWeaponDropdown = Make("Primary Weapon Dropdown", equipment).AddComponent<TMP_Dropdown>();
+        selection.secondaryWeaponDropdown = Make("Secondary Weapon Dropdown", equipment).AddComponent<TMP_Dropdown>();
+        selection.primarySupportGearDropdown = Make("Primary Support Dropdown", equipment).AddComponent<TMP_Dropdown>();
+        selection.auxSupportGearOneDropdown = Make("Aux Support One Dropdown", equipment).AddComponent<TMP_Dropdown>();
+        selection.auxSupportGearTwoDropdown = Make("Aux Support Two Dropdown", equipment).AddComponent<TMP_Dropdown>();
+        GameObject stats = Make("Stat Blocks", equipment);
+        EquipmentSelectionDisplays displays = stats.AddComponent<EquipmentSelectionDisplays>();
+        displays.optionsSet = selection;
+        selection.statBlocks = displays;
+        foreach (System.Reflection.FieldInfo field in typeof(EquipmentSelectionDisplays).GetFields())
+            if (field.FieldType == typeof(TextMeshProUGUI)) field.SetValue(displays, Text(field.Name, stats));
+        return menu;
+    }
+
     static void PlanetMap()
     {
         GameObject camera = Make("Main Camera");
@@ -44,7 +109,7 @@ public static class Scenes
         master.currentScope = Master.GameScale.Planet;
         master.mapCamera = camera;
         master.gui = Make("GUI", null, false);
-        master.menu = Make("Main Menu", master.gui, false);
+        master.menu = CampaignGui(master.gui);
 
         GameObject token = Prefab("Player Token", false);
         token.AddComponent<PartyMono>();
@@ -53,6 +118,7 @@ public static class Scenes
         token.AddComponent<SpriteRenderer>();
         Trigger(token, 0.32f);
         token.AddComponent<Rigidbody2D>().isKinematic = true;
+        Label(token);
         master.playerTokenPrefab = token;
 
         BoardControl board = Make("Board Control").AddComponent<BoardControl>();
@@ -64,6 +130,7 @@ public static class Scenes
         Trigger(settlement, 0.32f);
         settlement.AddComponent<SettlementMono>();
         settlement.AddComponent<SettlementBrain>();
+        Label(settlement);
         board.prototypeSettlement = settlement;
         GameObject army = Prefab("Army Token", true);
         army.AddComponent<SpriteRenderer>();
@@ -72,6 +139,7 @@ public static class Scenes
         army.AddComponent<MapPartyBrain>();
         army.AddComponent<MapBumpScript>();
         army.AddComponent<LocalRendering>();
+        Label(army);
         board.blankArmy = army;
 
         SolarHandler solar = Make("Solar Handler").AddComponent<SolarHandler>();
@@ -81,6 +149,7 @@ public static class Scenes
         planet.AddComponent<SpriteRenderer>();
         Trigger(planet, 1f);
         planet.AddComponent<PlanetMono>();
+        Label(planet);
         solar.planetPrefab = planet;
         GameObject ship = Prefab("Player Ship", false);
         ShipSpriteManager shipSprites = ship.AddComponent<ShipSpriteManager>();

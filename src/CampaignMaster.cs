@@ -46,8 +46,8 @@ public class CampaignMaster
         playerParty.purpose = CampaignParty.PartyArchetype.player;
         playerParty.onPlanet = CampaignParty.Planetside.planet;
         SquadGenesis();
-        // The party name is the key here, so a second run with the same "Your Party" name throws
-        // on the duplicate key.
+        // The party name is the key here; New Game runs this on a new CampaignMaster, so the key
+        // is free.
         master.playerSubfaction.armies.Add(playerParty.partyName, playerParty);
     }
     

@@ -18,7 +18,7 @@ public class CampaignParty
     public string partyName;
     public string factionRef;
     public NamedCharacter partyLeader;
-    public Roster squadsList;
+    public Roster squadsList = new Roster();
     public short debugTroopCount;
 
     public enum PartyArchetype { trade, reinforcement, wounded, attack, escort, pillage, player }

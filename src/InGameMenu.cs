@@ -23,9 +23,11 @@ public class InGameMenu : MonoBehaviour
     public void NewGameButton()
     {
         Master.staticMaster.RequestFileGenesis();
+        LoadGameButton();
     }
     public void LoadGameButton()
     {
+        GUIMasterScript.menuState = GUIMasterScript.ActiveGUIElement.RunGame;
         SceneControl.LoadGameRequest();
     }
 

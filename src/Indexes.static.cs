@@ -57,8 +57,8 @@ public static class Indexes
     }
 
     /// <summary>
-    /// Not covered by IndexInitialized, so calling it twice throws when the faction name is added
-    /// to factionsDict again. It also needs Master.staticMaster and its campaignMaster to exist
+    /// Not covered by IndexInitialized, so it runs once per campaign (New Game starts from a new
+    /// CampaignMaster); a second call on one campaign throws on the faction name. It also needs Master.staticMaster and its campaignMaster to exist
     /// already.
     /// </summary>
     public static void BuildMoreStuff()

@@ -135,6 +135,7 @@ public class Master : MonoBehaviour
     //Shipping this out so I can call it on main menu if need be
     public void RequestFileGenesis()
     {
+        campaignMaster = new CampaignMaster();
         FileGenesis();
     }
 

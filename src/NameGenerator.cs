@@ -57,6 +57,10 @@ public static class NameGenerator
   /// </summary>
   public static void SetNameLists()
   {
+    // Every Master.Awake calls this, so the pools start over rather than gaining a second copy of
+    // each name, which could be drawn twice.
+    freeSystemsNames.Clear();
+    freeSettlementNames.Clear();
     foreach (string name in systemNamesIndex)
     {
       freeSystemsNames.Add(name);

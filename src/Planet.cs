@@ -84,12 +84,12 @@ public class Planet
   }
 
   /// <summary>
-  /// Roll range 0 to 4 covers the five archetypes. The environment flags and description both
+  /// Roll(0, 5) gives 0 to 4, which covers the five archetypes. The environment flags and description both
   /// follow from the rolled archetype.
   /// </summary>
   public void Initialize()
   {
-    archetype = (PlanetArchetype)Common.Roll(0, 4);
+    archetype = (PlanetArchetype)Common.Roll(0, 5);
     CalcEnvironment();
     WriteDesc();
   }

@@ -146,17 +146,18 @@ public class SceneControl : MonoBehaviour
       Master.SetScale(GameScale.Planet);
       SceneFadeEffect();
       SolarHandler.ShowHideSolar(false);
-      FireRenderingPlanetFlare(staticMaster.campaignMaster.activePlanet.planetName);
       BoardControl.staticBoardControl.ToggleActive(true);
       staticMaster.playerTokenTrue.SetActive(true);
       staticMaster.campaignMaster.playerParty.hostPlanet = staticMaster.campaignMaster.activePlanet.planetName;
+      // After the token is back and on the planet, so the flare shows it again.
+      FireRenderingPlanetFlare(staticMaster.campaignMaster.activePlanet.planetName);
       SolarHandler.playerShipTrue.SetActive(false);
 
       // Each planet occupies one board region; the token goes to the centre of region (index + 1).
       // For example, a region size of 32 and index 1 gives x = 80 and y = 16.
       Vector3 regionMove = new Vector3(BoardControl.regionSize / 2, BoardControl.regionSize / 2, Common.tokenRenderingLayer);
       List<Planet> planetsSorted = new List<Planet>(staticMaster.campaignMaster.activeSystem.planetsList.Values);
-      float offset = (planetsSorted.IndexOf(staticMaster.campaignMaster.activePlanet) + 1) * BoardControl.regionSize;
+      float offset = (planetsSorted.FindIndex(planet => planet.planetName == staticMaster.campaignMaster.activePlanet.planetName) + 1) * BoardControl.regionSize;
       regionMove.x += offset;
 
       staticMaster.playerTokenTrue.gameObject.transform.position = regionMove;

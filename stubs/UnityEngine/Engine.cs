@@ -12,6 +12,10 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Object> pendingDestroy = new List<Object>();
         internal static bool loading;
+        internal static readonly List<MonoBehaviour> looping = new List<MonoBehaviour>();
+        internal static readonly List<Collider2D> colliders = new List<Collider2D>();
+        internal static readonly List<Rigidbody2D> bodies = new List<Rigidbody2D>();
+        static readonly Dictionary<Type, bool> loops = new Dictionary<Type, bool>();
         static readonly Dictionary<string, Action> sceneBuilders = new Dictionary<string, Action>();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
         internal static string requestedScene;
@@ -31,6 +35,9 @@ namespace UnityEngine
             foreach (GameObject go in objects.ToArray())
                 if (go.transform.parent == null) DestroyTree(go);
             objects.Clear();
+            looping.Clear();
+            colliders.Clear();
+            bodies.Clear();
             pendingDestroy.Clear();
             Physics2D.Reset();
             requestedScene = null;
@@ -95,14 +102,21 @@ namespace UnityEngine
                 if (go.transform.parent == null) Refresh(go);
         }
 
-        static IEnumerable<MonoBehaviour> Behaviours()
+        /// <summary>Keeps the components that frames and physics walk, in the order they were added.</summary>
+        internal static void Register(Component c)
         {
-            var list = new List<MonoBehaviour>();
-            foreach (GameObject go in objects.ToArray())
-                foreach (Component c in go.components)
-                    if (c is MonoBehaviour mb) list.Add(mb);
-            return list;
+            if (c is MonoBehaviour mb)
+            {
+                Type type = mb.GetType();
+                if (!loops.TryGetValue(type, out bool loop))
+                    loops[type] = loop = new[] { "Start", "FixedUpdate", "Update" }.Any(m => FindMessage(type, m, 0) != null);
+                if (loop) looping.Add(mb);
+            }
+            else if (c is Collider2D collider) colliders.Add(collider);
+            else if (c is Rigidbody2D body) bodies.Add(body);
         }
+
+        static MonoBehaviour[] Behaviours() => looping.ToArray();
 
         static bool Live(MonoBehaviour mb) =>
             !mb.destroyed && mb.enabled && mb.awoken && mb.gameObject.InScene && mb.gameObject.activeInHierarchy;
@@ -162,6 +176,9 @@ namespace UnityEngine
                 Send(mb, "OnDestroy");
             }
             c.destroyed = true;
+            looping.Remove(c as MonoBehaviour);
+            colliders.Remove(c as Collider2D);
+            bodies.Remove(c as Rigidbody2D);
             if (!(c is Transform)) c.gameObject.components.Remove(c);
         }
 

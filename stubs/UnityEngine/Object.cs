@@ -84,6 +84,7 @@ namespace UnityEngine
             T c = new T();
             c.gameObject = this;
             components.Add(c);
+            Engine.Register(c);
             Engine.Refresh(this);
             return c;
         }
@@ -186,6 +187,7 @@ namespace UnityEngine
                 Component c = (Component)Activator.CreateInstance(source.components[i].GetType());
                 c.gameObject = copy;
                 copy.components.Add(c);
+                Engine.Register(c);
                 CopyEngineState(source.components[i], c);
                 map[source.components[i]] = c;
             }

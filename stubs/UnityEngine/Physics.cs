@@ -91,14 +91,7 @@ namespace UnityEngine
             else { ignored.Remove((a, b)); ignored.Remove((b, a)); }
         }
 
-        static List<Collider2D> Colliders()
-        {
-            var list = new List<Collider2D>();
-            foreach (GameObject go in Engine.objects)
-                foreach (Component c in go.components)
-                    if (c is Collider2D col && col.Working) list.Add(col);
-            return list;
-        }
+        static List<Collider2D> Colliders() => Engine.colliders.Where(c => c.Working).ToList();
 
         internal static void Reset()
         {
@@ -115,12 +108,9 @@ namespace UnityEngine
         /// <summary>Moves bodies by their velocity, then sends trigger enters and exits.</summary>
         internal static void Step()
         {
-            foreach (GameObject go in Engine.objects.ToArray())
-            {
-                Rigidbody2D body = go.GetComponent<Rigidbody2D>();
-                if (body != null && go.InScene && go.activeInHierarchy && body.velocity != Vector2.zero)
-                    go.transform.position += (Vector3)(body.velocity * Time.fixedDeltaTime);
-            }
+            foreach (Rigidbody2D body in Engine.bodies.ToArray())
+                if (!body.destroyed && body.gameObject.InScene && body.gameObject.activeInHierarchy && body.velocity != Vector2.zero)
+                    body.transform.position += (Vector3)(body.velocity * Time.fixedDeltaTime);
             List<Collider2D> colliders = Colliders();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)

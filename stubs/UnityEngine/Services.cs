@@ -26,7 +26,7 @@ namespace UnityEngine
 
     public static class Input
     {
-        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), before = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), fresh = new HashSet<KeyCode>(), before = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
         static readonly bool[] buttons = new bool[3];
 
         public static Vector3 mousePosition { get; set; }
@@ -35,7 +35,8 @@ namespace UnityEngine
         /// <summary>Host side: holds or releases a key from the next frame on.</summary>
         public static void SetKey(KeyCode key, bool isHeld)
         {
-            if (isHeld) held.Add(key); else held.Remove(key);
+            if (isHeld && held.Add(key)) fresh.Add(key);
+            if (!isHeld) held.Remove(key);
         }
 
         /// <summary>Host side: holds or releases a mouse button.</summary>
@@ -45,7 +46,8 @@ namespace UnityEngine
         {
             down.Clear();
             up.Clear();
-            foreach (KeyCode k in held) if (!before.Contains(k)) down.Add(k);
+            foreach (KeyCode k in fresh) if (held.Contains(k)) down.Add(k);
+            fresh.Clear();
             foreach (KeyCode k in before) if (!held.Contains(k)) up.Add(k);
             before.Clear();
             before.UnionWith(held);
@@ -54,6 +56,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             held.Clear();
+            fresh.Clear();
             before.Clear();
             down.Clear();
             up.Clear();

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Reflection;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -54,6 +55,35 @@ public sealed class Play : IDisposable
     public string Output => output.ToString();
 
     public static GameObject Find(string name) => GameObject.Find(name);
+
+    public static CampaignMaster Campaign => Master.staticMaster.campaignMaster;
+
+    public static GameObject Token => GameObject.Find("PlayerPlanetObject");
+
+    /// <summary>The party tokens of a subfaction that stand on the player's planet.</summary>
+    public static PartyMono[] PartiesHere(string subfaction) => Engine.SceneObjects
+        .Select(go => go.GetComponent<PartyMono>())
+        .Where(p => p != null && p.gameObject.activeInHierarchy && p.campaignParty.factionRef == subfaction
+            && p.campaignParty.hostPlanet == Campaign.activePlanet.planetName && p.gameObject != Token)
+        .ToArray();
+
+    /// <summary>Starts, then asks for New Game until the player's planet holds a pirate settlement.</summary>
+    public Play StartWithPirates()
+    {
+        Start();
+        Run("wait 3");
+        for (int tries = 0; tries < 40 && !Campaign.activeSystem.planetsList[Campaign.activePlanet.planetName].settlements.Any(s => s.ownerRef == "Pirates"); tries++)
+            Run("click GUI MainMenuButton", "click Main_Menu NewGameButton", "wait 3");
+        return this;
+    }
+
+    /// <summary>Drives a token or the ship to a point with the movement keys, x first.</summary>
+    public void DriveTo(GameObject mover, Vector3 target, float unitsPerFrame = 0.03f)
+    {
+        float dx = target.x - mover.transform.position.x, dy = target.y - mover.transform.position.y;
+        Run($"hold {(dx > 0 ? "D" : "A")} {(int)Math.Round(Math.Abs(dx) / unitsPerFrame)}");
+        Run($"hold {(dy > 0 ? "W" : "S")} {(int)Math.Round(Math.Abs(dy) / unitsPerFrame)}");
+    }
 
     public void Dispose()
     {

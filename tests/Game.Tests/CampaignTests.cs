@@ -1,0 +1,215 @@
+using System.IO;
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+public class CampaignTests
+{
+    [Fact]
+    public void C3_BoardShowsTheActivePlanetWithColouredNamedTokens()
+    {
+        using var play = new Play().Start();
+        play.Run("wait 5");
+        string here = Play.Campaign.activePlanet.planetName;
+
+        foreach (SettlementMono settlement in Engine.SceneObjects.Select(g => g.GetComponent<SettlementMono>()).Where(s => s != null))
+            Assert.Equal(settlement.assignedSettlement.homePlanet == here, settlement.GetComponent<SpriteRenderer>().enabled);
+        foreach (PartyMono party in Engine.SceneObjects.Select(g => g.GetComponent<PartyMono>()).Where(p => p != null))
+        {
+            Assert.Equal(party.campaignParty.hostPlanet == here, party.GetComponent<SpriteRenderer>().enabled);
+            Assert.Equal(party.campaignParty.factionRef == "Pirates" ? Color.red : Color.green, party.GetComponent<SpriteRenderer>().material.color);
+            Assert.Equal(party.campaignParty.partyName, party.GetComponentInChildren<TextMeshProUGUI>().text);
+        }
+        string shown = play.Run("show");
+        Assert.Contains("text GUI/Location Text: " + here, shown);
+        Assert.Contains("tiles: 6241 shown", shown);
+        Assert.Equal(0, Engine.ErrorCount);
+    }
+
+    [Fact]
+    public void C4_KeysMoveThePlayerToken()
+    {
+        using var play = new Play().Start();
+        play.Run("wait 5");
+        Vector3 start = Play.Token.transform.position;
+
+        play.Run("hold W 50", "hold D 25");
+
+        Assert.Equal(start.y + 1.5f, Play.Token.transform.position.y, 3);
+        Assert.Equal(start.x + 0.75f, Play.Token.transform.position.x, 3);
+    }
+
+    [Fact]
+    public void C5_EverySettlementRaisesOneGuardArmy()
+    {
+        using var play = new Play().Start();
+        play.Run("wait 5");
+
+        foreach (SettlementBrain brain in Engine.SceneObjects.Select(g => g.GetComponent<SettlementBrain>()).Where(b => b != null))
+        {
+            Assert.True(brain.assignedSettlement.hasGuardArmy);
+            Assert.Equal(brain.assignedSettlement.guardArmyName, brain.guardParty.name);
+            Assert.Equal(brain.gameObject, brain.guardParty.GetComponent<MapPartyBrain>().objectiveObject);
+            Assert.Equal(1, Engine.SceneObjects.Count(g => g.name == brain.assignedSettlement.guardArmyName));
+        }
+    }
+
+    [Fact]
+    public void C6_PirateSettlementsSendRaidersAtThePlayer()
+    {
+        using var play = new Play().StartWithPirates();
+        Settlement[] pirates = Play.Campaign.activeSystem.planetsList.Values.SelectMany(p => p.settlements).Where(s => s.ownerRef == "Pirates").ToArray();
+
+        play.Run("wait 1510");
+
+        foreach (Settlement settlement in pirates)
+            Assert.NotNull(Play.Find(settlement.settlementName + " Raiders 0"));
+        GameObject raider = Play.PartiesHere("Pirates").First(p => p.campaignParty.purpose == CampaignParty.PartyArchetype.pillage).gameObject;
+        float before = Vector3.Distance(raider.transform.position, Play.Token.transform.position);
+        play.Run("wait 100");
+        Assert.True(Vector3.Distance(raider.transform.position, Play.Token.transform.position) < before - 0.15f);
+        Assert.Equal(0, Engine.ErrorCount);
+    }
+
+    [Fact]
+    public void C8_SpaceViewFliesTheShipToAnotherPlanet()
+    {
+        using var play = new Play().Start();
+        play.Run("wait 5");
+        var planets = Play.Campaign.activeSystem.planetsList.Values.ToList();
+
+        play.Run("press Z", "wait 1");
+        GameObject ship = SolarHandler.playerShipTrue;
+        Assert.True(ship.activeSelf);
+        Assert.Null(Play.Token);
+        foreach (GameObject planet in SolarHandler.staticSolarHandler.spacePlanets)
+        {
+            Assert.True(planet.GetComponent<SpriteRenderer>().enabled);
+            Assert.Equal(planet.GetComponent<PlanetMono>().assignedPlanet.archetype.ToString(), planet.GetComponent<SpriteRenderer>().sprite.name);
+        }
+        Assert.Contains("tiles: 0 shown", play.Run("show"));
+        Assert.Contains("Location Text: " + Play.Campaign.activeSystem.systemName, play.Run("show"));
+
+        play.Run("hold W 10");
+        Assert.True(ship.GetComponent<ShipSpriteManager>().shipFlare.activeSelf);
+        Planet goal = planets[planets.Count - 1];
+        play.DriveTo(ship, BoardControl.VectorFromAddress(goal.planetLoc));
+        play.Run("press E", "wait 1");
+
+        Assert.Equal(goal.planetName, Play.Campaign.activePlanet.planetName);
+        Assert.False(ship.activeSelf);
+        float regionCentre = (planets.Count) * BoardControl.regionSize + BoardControl.regionSize / 2;
+        Assert.Equal(regionCentre, Play.Token.transform.position.x);
+        Assert.True(Play.Token.GetComponent<SpriteRenderer>().enabled);
+        Assert.Equal(0, Engine.ErrorCount);
+    }
+
+    [Fact]
+    public void C8_ZThenZPutsTheTokenBackOnItsBoard()
+    {
+        using var play = new Play().Start();
+        play.Run("wait 5");
+        var planets = Play.Campaign.activeSystem.planetsList.Keys.ToList();
+        float regionCentre = (planets.IndexOf(Play.Campaign.activePlanet.planetName) + 1) * BoardControl.regionSize + BoardControl.regionSize / 2;
+
+        play.Run("press Z", "press Z", "wait 1");
+
+        Assert.Equal(regionCentre, Play.Token.transform.position.x);
+        Assert.Contains("tiles: 6241 shown", play.Run("show"));
+    }
+
+    [Fact]
+    public void C10_MenuSavesLoadsStartsAfreshResumesAndCloses()
+    {
+        using var play = new Play().Start();
+        play.Run("wait 5", "hold W 20", "click GUI MainMenuButton");
+        string save = Path.Combine(play.SaveFolder, "debugcharactername.cmp");
+        File.Delete(save);
+
+        string saved = play.Run("click Main_Menu SaveGameButton", "click Main_Menu SaveGameButton");
+        Assert.True(File.Exists(save));
+        Assert.Single(saved.Split('\n'), l => l.StartsWith("Game saved!"));
+        Assert.Equal("Saved!", Play.Find("Save Label").GetComponent<TextMeshProUGUI>().text);
+        Vector3 spot = Play.Token.transform.position;
+
+        play.Run("click Main_Menu LoadGameButton", "wait 2");
+        Assert.Equal(spot, Play.Token.transform.position);
+        Assert.Null(Play.Find("Main Menu"));
+        play.Run("click GUI MainMenuButton");
+        Assert.NotNull(Play.Find("Main Menu"));
+        Assert.Equal(0f, Time.timeScale);
+
+        string system = Play.Campaign.activeSystem.systemName;
+        play.Run("click Main_Menu NewGameButton", "wait 2");
+        Assert.NotEqual(system, Play.Campaign.activeSystem.systemName);
+        Assert.Contains("Location Text: " + Play.Campaign.activePlanet.planetName, play.Run("show"));
+
+        play.Run("click GUI MainMenuButton", "click Main_Menu ResumeButton");
+        Assert.Null(Play.Find("Main Menu"));
+        Assert.Equal(1f, Time.timeScale);
+        play.Run("click GUI MainMenuButton", "click Main_Menu CloseButton");
+        Assert.True(play.Host.Finished);
+        Assert.Equal(0, Engine.ErrorCount);
+    }
+
+    [Fact]
+    public void C11_ScreenButtonsOpenCloseAndPauseTime()
+    {
+        using var play = new Play().Start();
+        play.Run("wait 5", "click GUI FormationButton");
+        Assert.NotNull(Play.Find("Formation Screen"));
+        Assert.Equal(0f, Time.timeScale);
+
+        play.Run("click GUI MainMenuButton");
+        Assert.Null(Play.Find("Formation Screen"));
+        Assert.NotNull(Play.Find("Main Menu"));
+
+        play.Run("click GUI MainMenuButton");
+        Assert.Null(Play.Find("Main Menu"));
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void C12_FormationScreenNamesSquadAndPosition()
+    {
+        using var play = new Play().Start();
+        string shown = play.Run("wait 5", "click GUI FormationButton", "show");
+
+        Assert.Contains("text GUI/Squad Button Text: Your Squad", shown);
+        Assert.Contains("text GUI/Position Button Text: debugcharactername", shown);
+    }
+
+    static TMP_Dropdown Dropdown(string name) => Play.Find(name).GetComponent<TMP_Dropdown>();
+    static string Chosen(string name) => Dropdown(name).options[Dropdown(name).value].text;
+    static int IndexOf(string name, string option) => Dropdown(name).options.FindIndex(o => o.text == option);
+
+    [Fact]
+    public void C13_EquipmentScreenAppliesAndResetsTheLoadout()
+    {
+        using var play = new Play().Start();
+        play.Run("wait 5", "click GUI FormationButton");
+        Loadout gear = Play.Campaign.playerCharacter.combatGear;
+
+        Assert.Equal(Indexes.weapons.Values.Where(w => w.weaponSize >= 3).Select(w => w.weaponName), Dropdown("Primary Weapon Dropdown").options.Select(o => o.text));
+        Assert.Equal(Indexes.weapons.Values.Where(w => w.weaponSize is 1 or 2).Select(w => w.weaponName), Dropdown("Secondary Weapon Dropdown").options.Select(o => o.text));
+        Assert.Equal(Indexes.auxSupportGear.Values.Where(e => e.requirement == SupportEquip.SizeRequirement.Secondary).Select(e => e.equipName), Dropdown("Aux Support Two Dropdown").options.Select(o => o.text));
+        Assert.Equal("Heavy Assault Suit", Chosen("Armor Dropdown"));
+        Assert.Equal("Assault Rifle", Chosen("Primary Weapon Dropdown"));
+        Assert.Equal("Comms Pack", Chosen("Primary Support Dropdown"));
+        Assert.Equal("Extended Ammunition Reserves", Chosen("Aux Support One Dropdown"));
+
+        play.Run($"select Primary_Weapon_Dropdown {IndexOf("Primary Weapon Dropdown", "HMG")}", "click Equipment_Screen ApplyButton");
+        Assert.Equal("HMG", gear.primaryWeapon.weaponName);
+        Assert.Contains("text GUI/weaponName: HMG", play.Run("show"));
+        Assert.Equal(3, gear.supportEquip.Count);
+
+        play.Run($"select Armor_Dropdown {IndexOf("Armor Dropdown", "Medium Combat Suit")}", "click Equipment_Screen ApplyButton");
+        Assert.Equal(2, gear.supportEquip.Count);
+
+        play.Run("select Primary_Weapon_Dropdown 0", "click Equipment_Screen ResetButton");
+        Assert.Equal("HMG", Chosen("Primary Weapon Dropdown"));
+        Assert.Equal("Medium Combat Suit", Chosen("Armor Dropdown"));
+        Assert.Equal(0, Engine.ErrorCount);
+    }
+}
