@@ -39,12 +39,8 @@ public class Host
             case "press": Hold(word[1], 1); break;
             case "hold": Hold(word[1], int.Parse(word[2])); break;
             case "mouse": Input.mousePosition = new Vector3(float.Parse(word[1]), float.Parse(word[2]), 0); break;
-            case "point": Point(word[1]); break;
-            case "button":
-                Input.SetMouseButton(int.Parse(word[1]), true);
-                Frames(int.Parse(word[2]));
-                Input.SetMouseButton(int.Parse(word[1]), false);
-                break;
+            case "point": Point(string.Join(' ', word.Skip(1))); break;
+            case "button": Hold("Mouse" + word[1], int.Parse(word[2])); break;
             case "scroll":
                 Input.mouseScrollDelta = new Vector2(0, float.Parse(word[1]));
                 Frames(1);
@@ -60,12 +56,18 @@ public class Host
         }
     }
 
-    void Hold(string key, int frames)
+    /// <summary>Holds one key or several joined by '+'; Mouse0 and Mouse1 are the mouse buttons.</summary>
+    void Hold(string keys, int frames)
     {
-        KeyCode code = Enum.Parse<KeyCode>(key);
-        Input.SetKey(code, true);
+        foreach (string key in keys.Split('+')) Set(key, true);
         Frames(frames);
-        Input.SetKey(code, false);
+        foreach (string key in keys.Split('+')) Set(key, false);
+    }
+
+    static void Set(string key, bool held)
+    {
+        if (key.StartsWith("Mouse")) Input.SetMouseButton(int.Parse(key.Substring(5)), held);
+        else Input.SetKey(Enum.Parse<KeyCode>(key), held);
     }
 
     void Point(string name)
@@ -102,7 +104,7 @@ public class Host
 
     void ShowScene()
     {
-        int tilesShown = 0, tilesHidden = 0;
+        int tilesShown = 0, tilesHidden = 0, cover = 0;
         foreach (GameObject go in Engine.SceneObjects.Where(g => g.activeInHierarchy))
         {
             Component[] game = go.GetComponents<Component>().Where(IsGame).ToArray();
@@ -113,10 +115,15 @@ public class Host
                 if (renderer != null && renderer.enabled) tilesShown++; else tilesHidden++;
                 continue;
             }
+            if (go.GetComponent<Cover>() != null)
+            {
+                cover++;
+                continue;
+            }
             string drawn = renderer == null ? "" : (renderer.enabled ? " renderer on " : " renderer off ") + renderer.material.color;
             output.WriteLine($"{go.name} at {go.transform.position}{drawn} [{string.Join(", ", game.Select(c => c.GetType().Name))}]");
         }
-        output.WriteLine($"tiles: {tilesShown} shown, {tilesHidden} hidden");
+        output.WriteLine($"tiles: {tilesShown} shown, {tilesHidden} hidden; cover: {cover}");
         foreach (GameObject go in Engine.SceneObjects.Where(g => g.activeInHierarchy))
         {
             TextMeshProUGUI text = go.GetComponent<TextMeshProUGUI>();

@@ -11,6 +11,7 @@ public static class Scenes
     public static void Register()
     {
         Engine.RegisterScene("PlanetMap", PlanetMap);
+        Engine.RegisterScene("CombatScene", CombatScene);
     }
 
     static GameObject Make(string name, GameObject parent = null, bool active = true)
@@ -163,6 +164,120 @@ public static class Scenes
 
         Make("Scene Control").AddComponent<SceneControl>();
         Make("Debug Campaign Timer").AddComponent<DebugCampaignTimer>();
+        Make("EventSystem").AddComponent<EventSystem>();
+    }
+
+    static BoxCollider2D Solid(GameObject go, float size)
+    {
+        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
+        box.size = new Vector2(size, size);
+        return box;
+    }
+
+    /// <summary>A trooper: MonoControl and body on the root, "Player Sprite" as child 0 with its anchors.</summary>
+    static MonoControl Trooper(string name)
+    {
+        GameObject root = Prefab(name, false);
+        MonoControl control = root.AddComponent<MonoControl>();
+        control.actor.archetype = CombatEntity.EntityArchetype.Turret;
+        root.AddComponent<Rigidbody2D>();
+        Solid(root, 0.5f);
+        GameObject body = Make("Player Sprite", root);
+        body.AddComponent<SpriteRenderer>();
+        Solid(body, 0.5f);
+        Make("Camera Scoot Anchor", body).transform.localPosition = new Vector3(0, 2, 0);
+        Make("Object Anchor", body).transform.localPosition = new Vector3(0, 0.5f, 0);
+        Make("Weapon", body).AddComponent<SpriteRenderer>();
+        control.sprite = body;
+        return control;
+    }
+
+    static GameObject Round(string name)
+    {
+        GameObject round = Prefab(name, false);
+        Unguided flight = round.AddComponent<Unguided>();
+        flight.rendering = round.AddComponent<SpriteRenderer>();
+        Trigger(round, 0.1f);
+        round.AddComponent<Rigidbody2D>().isKinematic = true;
+        return round;
+    }
+
+    static void CombatScene()
+    {
+        Master master = Make("Master").AddComponent<Master>();
+        master.currentScope = Master.GameScale.Combat;
+        Make("Scene Control").AddComponent<SceneControl>();
+
+        SpriteCan sprites = Make("Sprite Can").AddComponent<SpriteCan>();
+        foreach (string armor in new[] { "Light Recon Suit", "Medium Combat Suit", "Heavy Assault Suit", "Basic Power Armor" })
+            sprites.armorSprites.Add(new Sprite(armor));
+        foreach (string weapon in new[] { "Assault Rifle", "SMG", "Precision Rifle", "LMG" })
+            sprites.weaponSprites.Add(new Sprite(weapon));
+
+        GameObject field = Make("Battlefield");
+        Battlefield battlefield = field.AddComponent<Battlefield>();
+        GameObject tile = Prefab("Battle Tile", false);
+        tile.AddComponent<SpriteRenderer>();
+        GameObject cover = Prefab("Cover", false);
+        MonoControl wall = cover.AddComponent<MonoControl>();
+        wall.actor.archetype = CombatEntity.EntityArchetype.CoverObject;
+        wall.actor.name = "debug wall";
+        wall.actor.hp = new float[] { 3, 3 };
+        wall.actor.armor = new Armor { name = "debug aegis", durability = new float[] { 300, 300 }, reduction = 1 };
+        wall.sprite = cover;
+        Solid(cover, 0.32f);
+        Cover tint = cover.AddComponent<Cover>();
+        tint.hostObject = cover;
+        tint.rendering = cover.AddComponent<SpriteRenderer>();
+        battlefield.battlefieldTiles = new[] { tile };
+        battlefield.battlefieldCover = new[] { cover };
+
+        GameObject battle = Make("Battle Master", null, false);
+        BattleMaster battleMaster = battle.AddComponent<BattleMaster>();
+        master.battleMaster = battle;
+        battleMaster.battleField = field;
+        battleMaster.bullets.Add(Round("Round"));
+        GameObject grenade = Round("Grenade");
+        Explosion blast = grenade.AddComponent<Explosion>();
+        blast.hostObject = grenade;
+        blast.explosionSprite = Make("Explosion Sprite", grenade, false);
+        blast.explosionSprite.AddComponent<SpriteRenderer>();
+        battleMaster.bullets.Add(grenade);
+        GameObject beam = Prefab("Beam", true);
+        beam.AddComponent<LineRenderer>();
+        battleMaster.beamEffects.Add(beam);
+
+        MonoControl player = Trooper("Player Trooper");
+        FootControls feet = player.gameObject.AddComponent<FootControls>();
+        feet.footGO = player.sprite;
+        feet.fiziksHost = player.GetComponent<Rigidbody2D>();
+        feet.fireControl = player.gameObject.AddComponent<FireControl>();
+        feet.controlMaster = player.gameObject.AddComponent<PrimaryControls>();
+        feet.controlMaster.fireControl = player.gameObject;
+        CombatRendering looks = player.sprite.AddComponent<CombatRendering>();
+        looks.actorHost = player.gameObject;
+        looks.armoredHost = player.sprite.GetComponent<SpriteRenderer>();
+        looks.weaponAnchor = player.sprite.transform.Find("Weapon").GetComponent<SpriteRenderer>();
+        battleMaster.playerPrefab = player.gameObject;
+
+        MonoControl hostile = Trooper("Hostile Trooper");
+        hostile.gameObject.AddComponent<AI>();
+        hostile.gameObject.AddComponent<FireControl>();
+        battleMaster.debugHostilePrefab = hostile.gameObject;
+
+        GameObject ui = Make("Combat UI", null, false);
+        battleMaster.combatUI = ui;
+        battleMaster.radar = Make("Radar", ui);
+        battleMaster.lifeDisplay = Make("Life Display", ui).AddComponent<HealthBar>();
+        battleMaster.lifeDisplay.armorBar = Make("Armor Bar", battleMaster.lifeDisplay.gameObject).AddComponent<Slider>();
+        battleMaster.lifeDisplay.healthBar = Make("Health Bar", battleMaster.lifeDisplay.gameObject).AddComponent<Slider>();
+
+        GameObject rig = Make("Camera Rig", null, false);
+        rig.transform.position = new Vector3(12, 2, -1.5f);
+        Make("Main Camera", rig).AddComponent<Camera>();
+        battleMaster.combatCamera = rig;
+
+        Make("Troop Command").AddComponent<TroopCommand>();
         Make("EventSystem").AddComponent<EventSystem>();
     }
 }

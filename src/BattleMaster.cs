@@ -119,8 +119,7 @@ public class BattleMaster : MonoBehaviour
         Squad playerSquad = new Squad();
 
         Debug.Log("Iterating through squads in the roster");
-        // The last non-player party found wins; if none exist, the empty roster's first squad
-        // lookup is what fails.
+        // The last non-player party found wins; if none exist, no one is spawned.
         foreach(CampaignParty party in SceneControl.playerEncounter.involvedArmies.Values)
         {
             if(party.partyName != "Your Party")
@@ -129,6 +128,10 @@ public class BattleMaster : MonoBehaviour
             }
         }
 
+        if (enemyObjRoster.squads.Count == 0)
+        {
+            return;
+        }
         Squad enemySquad = enemyObjRoster.squads[0];
 
         Debug.Log("Fighting " + enemySquad.squadName);//enemy squad is always 0

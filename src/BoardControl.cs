@@ -220,7 +220,8 @@ public class BoardControl : MonoBehaviour
                 Debug.Log("Clearing from list: " + item.partyName);
                 Common.FireArmyDefeatedFlare(item.partyName);
                 item.Die();
-                Destroy(GameObject.Find(item.partyName));
+                // Gone at once, before the map's first physics step could bump the player into it.
+                DestroyImmediate(GameObject.Find(item.partyName));
             }
         }
         Encounter.ClearPlayerFight();

@@ -135,7 +135,9 @@ public class Master : MonoBehaviour
     //Shipping this out so I can call it on main menu if need be
     public void RequestFileGenesis()
     {
+        // A new campaign with fresh name pools, as at a first start.
         campaignMaster = new CampaignMaster();
+        NameGenerator.SetNameLists();
         FileGenesis();
     }
 

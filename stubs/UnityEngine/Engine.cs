@@ -75,8 +75,7 @@ namespace UnityEngine
             {
                 Object obj = pendingDestroy[0];
                 pendingDestroy.RemoveAt(0);
-                if (obj is GameObject go) DestroyTree(go);
-                else if (obj is Component c) DestroyComponent(c);
+                DestroyNow(obj);
             }
             if (requestedScene != null)
             {
@@ -84,6 +83,12 @@ namespace UnityEngine
                 requestedScene = null;
                 LoadNow(name);
             }
+        }
+
+        internal static void DestroyNow(Object obj)
+        {
+            if (obj is GameObject go) DestroyTree(go);
+            else if (obj is Component c) DestroyComponent(c);
         }
 
         static void LoadNow(string name)

@@ -33,6 +33,11 @@ namespace UnityEngine
             if (!IsNull(obj)) Engine.pendingDestroy.Add(obj);
         }
 
+        public static void DestroyImmediate(Object obj)
+        {
+            if (!IsNull(obj)) Engine.DestroyNow(obj);
+        }
+
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;

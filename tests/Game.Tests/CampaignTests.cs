@@ -9,8 +9,7 @@ public class CampaignTests
     [Fact]
     public void C3_BoardShowsTheActivePlanetWithColouredNamedTokens()
     {
-        using var play = new Play().Start();
-        play.Run("wait 5");
+        using var play = new Play().StartOnMap();
         string here = Play.Campaign.activePlanet.planetName;
 
         foreach (SettlementMono settlement in Engine.SceneObjects.Select(g => g.GetComponent<SettlementMono>()).Where(s => s != null))
@@ -30,8 +29,7 @@ public class CampaignTests
     [Fact]
     public void C4_KeysMoveThePlayerToken()
     {
-        using var play = new Play().Start();
-        play.Run("wait 5");
+        using var play = new Play().StartOnMap();
         Vector3 start = Play.Token.transform.position;
 
         play.Run("hold W 50", "hold D 25");
@@ -43,8 +41,7 @@ public class CampaignTests
     [Fact]
     public void C5_EverySettlementRaisesOneGuardArmy()
     {
-        using var play = new Play().Start();
-        play.Run("wait 5");
+        using var play = new Play().StartOnMap();
 
         foreach (SettlementBrain brain in Engine.SceneObjects.Select(g => g.GetComponent<SettlementBrain>()).Where(b => b != null))
         {
@@ -75,8 +72,7 @@ public class CampaignTests
     [Fact]
     public void C8_SpaceViewFliesTheShipToAnotherPlanet()
     {
-        using var play = new Play().Start();
-        play.Run("wait 5");
+        using var play = new Play().StartOnMap();
         var planets = Play.Campaign.activeSystem.planetsList.Values.ToList();
 
         play.Run("press Z", "wait 1");
@@ -108,8 +104,7 @@ public class CampaignTests
     [Fact]
     public void C8_ZThenZPutsTheTokenBackOnItsBoard()
     {
-        using var play = new Play().Start();
-        play.Run("wait 5");
+        using var play = new Play().StartOnMap();
         var planets = Play.Campaign.activeSystem.planetsList.Keys.ToList();
         float regionCentre = (planets.IndexOf(Play.Campaign.activePlanet.planetName) + 1) * BoardControl.regionSize + BoardControl.regionSize / 2;
 
@@ -122,8 +117,8 @@ public class CampaignTests
     [Fact]
     public void C10_MenuSavesLoadsStartsAfreshResumesAndCloses()
     {
-        using var play = new Play().Start();
-        play.Run("wait 5", "hold W 20", "click GUI MainMenuButton");
+        using var play = new Play().StartOnMap();
+        play.Run("hold W 20", "click GUI MainMenuButton");
         string save = Path.Combine(play.SaveFolder, "debugcharactername.cmp");
         File.Delete(save);
 
@@ -143,6 +138,9 @@ public class CampaignTests
         string system = Play.Campaign.activeSystem.systemName;
         play.Run("click Main_Menu NewGameButton", "wait 2");
         Assert.NotEqual(system, Play.Campaign.activeSystem.systemName);
+        Assert.True(File.Exists(Path.Combine(play.SaveFolder, Play.Campaign.activeSystem.systemName + ".sol")));
+        // A new campaign can put a pirate party on the spawn point, which starts a fight at once.
+        if (Engine.ActiveScene == "CombatScene") play.Run("press BackQuote", "wait 3");
         Assert.Contains("Location Text: " + Play.Campaign.activePlanet.planetName, play.Run("show"));
 
         play.Run("click GUI MainMenuButton", "click Main_Menu ResumeButton");
@@ -156,8 +154,8 @@ public class CampaignTests
     [Fact]
     public void C11_ScreenButtonsOpenCloseAndPauseTime()
     {
-        using var play = new Play().Start();
-        play.Run("wait 5", "click GUI FormationButton");
+        using var play = new Play().StartOnMap();
+        play.Run("click GUI FormationButton");
         Assert.NotNull(Play.Find("Formation Screen"));
         Assert.Equal(0f, Time.timeScale);
 
@@ -173,8 +171,8 @@ public class CampaignTests
     [Fact]
     public void C12_FormationScreenNamesSquadAndPosition()
     {
-        using var play = new Play().Start();
-        string shown = play.Run("wait 5", "click GUI FormationButton", "show");
+        using var play = new Play().StartOnMap();
+        string shown = play.Run("click GUI FormationButton", "show");
 
         Assert.Contains("text GUI/Squad Button Text: Your Squad", shown);
         Assert.Contains("text GUI/Position Button Text: debugcharactername", shown);
@@ -187,8 +185,8 @@ public class CampaignTests
     [Fact]
     public void C13_EquipmentScreenAppliesAndResetsTheLoadout()
     {
-        using var play = new Play().Start();
-        play.Run("wait 5", "click GUI FormationButton");
+        using var play = new Play().StartOnMap();
+        play.Run("click GUI FormationButton");
         Loadout gear = Play.Campaign.playerCharacter.combatGear;
 
         Assert.Equal(Indexes.weapons.Values.Where(w => w.weaponSize >= 3).Select(w => w.weaponName), Dropdown("Primary Weapon Dropdown").options.Select(o => o.text));

@@ -63,18 +63,65 @@ public sealed class Play : IDisposable
     /// <summary>The party tokens of a subfaction that stand on the player's planet.</summary>
     public static PartyMono[] PartiesHere(string subfaction) => Engine.SceneObjects
         .Select(go => go.GetComponent<PartyMono>())
-        .Where(p => p != null && p.gameObject.activeInHierarchy && p.campaignParty.factionRef == subfaction
+        .Where(p => p != null && p.gameObject.activeInHierarchy && (subfaction == null || p.campaignParty.factionRef == subfaction)
             && p.campaignParty.hostPlanet == Campaign.activePlanet.planetName && p.gameObject != Token)
         .ToArray();
 
-    /// <summary>Starts, then asks for New Game until the player's planet holds a pirate settlement.</summary>
+    /// <summary>A pirate party on the player's planet with no other party within a unit of it.</summary>
+    public static PartyMono LonePirate => PartiesHere("Pirates")
+        .FirstOrDefault(p => PartiesHere(null).Count(o => Vector3.Distance(o.transform.position, p.transform.position) < 1f) == 1);
+
+    /// <summary>
+    /// A first start that stays on the map: a new campaign can place a pirate party right on the
+    /// player's spawn point, and the first frame then starts a fight.
+    /// </summary>
+    public Play StartOnMap()
+    {
+        for (int tries = 0; tries < 10; tries++)
+        {
+            foreach (string file in Directory.GetFiles(SaveFolder)) File.Delete(file);
+            Start();
+            Run("wait 3");
+            if (Engine.ActiveScene == "PlanetMap") break;
+        }
+        return this;
+    }
+
+    /// <summary>Starts, then asks for New Game until the player's planet holds a lone pirate party.</summary>
     public Play StartWithPirates()
     {
-        Start();
-        Run("wait 3");
-        for (int tries = 0; tries < 40 && !Campaign.activeSystem.planetsList[Campaign.activePlanet.planetName].settlements.Any(s => s.ownerRef == "Pirates"); tries++)
+        StartOnMap();
+        for (int tries = 0; tries < 40 && LonePirate == null; tries++)
+        {
             Run("click GUI MainMenuButton", "click Main_Menu NewGameButton", "wait 3");
+            if (Engine.ActiveScene != "PlanetMap") StartOnMap();
+        }
         return this;
+    }
+
+    /// <summary>Drives the player token into a pirate party on its planet until the combat scene loads; returns the party fought.</summary>
+    public CampaignParty EnterCombat(string weapon = null)
+    {
+        StartWithPirates();
+        if (weapon != null) ChoosePrimary(weapon);
+        DriveTo(Token, LonePirate.transform.position);
+        for (int i = 0; i < 50 && Engine.ActiveScene != "CombatScene"; i++) Run("wait 1");
+        Run("wait 2");
+        return SceneControl.playerEncounter.involvedArmies.Values.First(p => p.partyName != "Your Party");
+    }
+
+    public static GameObject Player => GameObject.Find("Player");
+
+    public static CombatEntity Actor(GameObject go) => go.GetComponent<MonoControl>().actor;
+
+    public static GameObject[] Enemies => Engine.SceneObjects.Where(go => go.GetComponent<AI>() != null && go.activeInHierarchy).ToArray();
+
+    /// <summary>Picks a primary weapon on the equipment screen, as a player would before a fight.</summary>
+    public void ChoosePrimary(string weapon)
+    {
+        Run("click GUI FormationButton");
+        int index = Find("Primary Weapon Dropdown").GetComponent<TMPro.TMP_Dropdown>().options.FindIndex(o => o.text == weapon);
+        Run($"select Primary_Weapon_Dropdown {index}", "click Equipment_Screen ApplyButton", "click GUI FormationButton");
     }
 
     /// <summary>Drives a token or the ship to a point with the movement keys, x first.</summary>

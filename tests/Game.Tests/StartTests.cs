@@ -8,8 +8,7 @@ public class StartTests
     [Fact]
     public void C1_FirstStartCreatesAndSavesACampaign()
     {
-        using var play = new Play().Start();
-        play.Run("wait 5");
+        using var play = new Play().StartOnMap();
 
         var campaign = Master.staticMaster.campaignMaster;
         Assert.InRange(campaign.activeSystem.planetsList.Count, 1, 3);
@@ -29,8 +28,7 @@ public class StartTests
     [Fact]
     public void C2_LaterStartLoadsTheSavedCampaign()
     {
-        using var play = new Play().Start();
-        play.Run("wait 5");
+        using var play = new Play().StartOnMap();
         string system = Master.staticMaster.campaignMaster.activeSystem.systemName;
         string planet = Master.staticMaster.campaignMaster.activePlanet.planetName;
         Vector3 spot = Play.Find("PlayerPlanetObject").transform.position;
