@@ -8,10 +8,21 @@ using UnityEngine.UI;
 
 public static class Scenes
 {
+    // Layers: Unity's own (interact sensors, and cover sensors kept out of mouse rays), then those
+    // Indexes names (troopers' sprites are its low priority layer).
+    const int interactLayer = 1, coverSensorLayer = 2, infantryLayer = 6, vehicleLayer = 7, coverLayer = 8, spriteLayer = 9, projectileLayer = 10;
+
     public static void Register()
     {
         Engine.RegisterScene("PlanetMap", PlanetMap);
         Engine.RegisterScene("CombatScene", CombatScene);
+        // The layer collision matrix: interact sensors meet only troopers' sprites, cover sensors
+        // never meet sprites, sensors or rounds, and rounds pass each other.
+        for (int layer = 0; layer <= projectileLayer; layer++)
+            if (layer != spriteLayer) Physics2D.IgnoreLayerCollision(interactLayer, layer);
+        foreach (int layer in new[] { coverSensorLayer, spriteLayer, projectileLayer })
+            Physics2D.IgnoreLayerCollision(coverSensorLayer, layer);
+        Physics2D.IgnoreLayerCollision(projectileLayer, projectileLayer);
     }
 
     static GameObject Make(string name, GameObject parent = null, bool active = true)
@@ -174,17 +185,31 @@ public static class Scenes
         return box;
     }
 
-    /// <summary>A trooper: MonoControl and body on the root, "Player Sprite" as child 0 with its anchors.</summary>
+    /// <summary>A trigger child whose collider senses what comes near its host.</summary>
+    static GameObject Sensor(string name, GameObject host, int layer, float size)
+    {
+        GameObject sensor = Make(name, host);
+        sensor.layer = layer;
+        Trigger(sensor, size);
+        return sensor;
+    }
+
+    /// <summary>A trooper: MonoControl and body on the root, "Player Sprite" as child 0 with its anchors, and a cover sensor.</summary>
     static MonoControl Trooper(string name)
     {
         GameObject root = Prefab(name, false);
+        root.layer = infantryLayer;
         MonoControl control = root.AddComponent<MonoControl>();
         control.actor.archetype = CombatEntity.EntityArchetype.Turret;
         root.AddComponent<Rigidbody2D>();
         Solid(root, 0.5f);
         GameObject body = Make("Player Sprite", root);
+        body.layer = spriteLayer;
         body.AddComponent<SpriteRenderer>();
         Solid(body, 0.5f);
+        ObjectSensor cover = Sensor("Cover Sensor", root, coverSensorLayer, 1.2f).AddComponent<ObjectSensor>();
+        cover.host = root;
+        cover.control = control;
         Make("Camera Scoot Anchor", body).transform.localPosition = new Vector3(0, 2, 0);
         Make("Object Anchor", body).transform.localPosition = new Vector3(0, 0.5f, 0);
         Make("Weapon", body).AddComponent<SpriteRenderer>();
@@ -192,9 +217,18 @@ public static class Scenes
         return control;
     }
 
+    static HealthBar Bars(GameObject holder)
+    {
+        HealthBar bars = holder.AddComponent<HealthBar>();
+        bars.armorBar = Make("Armor Bar", holder).AddComponent<Slider>();
+        bars.healthBar = Make("Health Bar", holder).AddComponent<Slider>();
+        return bars;
+    }
+
     static GameObject Round(string name)
     {
         GameObject round = Prefab(name, false);
+        round.layer = projectileLayer;
         Unguided flight = round.AddComponent<Unguided>();
         flight.rendering = round.AddComponent<SpriteRenderer>();
         Trigger(round, 0.1f);
@@ -219,6 +253,7 @@ public static class Scenes
         GameObject tile = Prefab("Battle Tile", false);
         tile.AddComponent<SpriteRenderer>();
         GameObject cover = Prefab("Cover", false);
+        cover.layer = coverLayer;
         MonoControl wall = cover.AddComponent<MonoControl>();
         wall.actor.archetype = CombatEntity.EntityArchetype.CoverObject;
         wall.actor.name = "debug wall";
@@ -263,19 +298,74 @@ public static class Scenes
         MonoControl hostile = Trooper("Hostile Trooper");
         hostile.gameObject.AddComponent<AI>();
         hostile.gameObject.AddComponent<FireControl>();
+        EntityMouseOver hover = hostile.gameObject.AddComponent<EntityMouseOver>();
+        HealthBar bars = Bars(Make("Status Bars", hostile.gameObject));
+        bars.master = hostile.gameObject;
+        hover.statusBars = bars.gameObject;
+        FightingDataPanel panel = Make("Info Panel", hostile.gameObject).AddComponent<FightingDataPanel>();
+        panel.hostObject = hostile.gameObject;
+        foreach (System.Reflection.FieldInfo label in typeof(FightingDataPanel).GetFields())
+            if (label.FieldType == typeof(TextMeshProUGUI)) label.SetValue(panel, Text(label.Name, panel.gameObject));
+        hover.infoPanels = panel.gameObject;
         battleMaster.debugHostilePrefab = hostile.gameObject;
 
         GameObject ui = Make("Combat UI", null, false);
         battleMaster.combatUI = ui;
         battleMaster.radar = Make("Radar", ui);
-        battleMaster.lifeDisplay = Make("Life Display", ui).AddComponent<HealthBar>();
-        battleMaster.lifeDisplay.armorBar = Make("Armor Bar", battleMaster.lifeDisplay.gameObject).AddComponent<Slider>();
-        battleMaster.lifeDisplay.healthBar = Make("Health Bar", battleMaster.lifeDisplay.gameObject).AddComponent<Slider>();
+        battleMaster.lifeDisplay = Bars(Make("Life Display", ui));
+        GameObject reticle = Make("Reticle", ui);
+        reticle.AddComponent<Reticle>();
+        reticle.AddComponent<SpriteRenderer>();
+        ArmorHPDisplay readouts = Make("Armor HP Display", ui).AddComponent<ArmorHPDisplay>();
+        readouts.armorReadout = Text("Armor Readout", readouts.gameObject);
+        readouts.hpReadout = Text("HP Readout", readouts.gameObject);
+        WeaponPanelDisplay weaponPanel = Make("Weapon Panel", ui).AddComponent<WeaponPanelDisplay>();
+        weaponPanel.panel = weaponPanel.gameObject.AddComponent<Image>();
+        weaponPanel.weaponLabel = Text("Weapon Label", weaponPanel.gameObject);
+        weaponPanel.ammoCount = Text("Ammo Count", weaponPanel.gameObject);
+        weaponPanel.reserveReadout = Text("Reserve Readout", weaponPanel.gameObject);
+        ContextPromptUI prompt = Make("Context Prompt", ui).AddComponent<ContextPromptUI>();
+        prompt.textLabel = Make("Prompt Label", prompt.gameObject, false);
+        prompt.captionText = prompt.textLabel.AddComponent<TextMeshProUGUI>();
+        TimeDebugger timer = Make("Time Debugger", ui).AddComponent<TimeDebugger>();
+        timer.timeDisplay = Text("Time Display", timer.gameObject);
+        timer.weaponReload = Text("Weapon Reload", timer.gameObject);
+
+        GameObject tactical = Make("Tactical Mode");
+        TacticalMode mode = tactical.AddComponent<TacticalMode>();
+        mode.pauseLabel = Text("Pause Label", tactical, "PAUSED").gameObject;
+        mode.pauseLabel.SetActive(false);
+        tactical.AddComponent<TacticalPauseScreenPanel>().hidingPanel = Make("Pause Panel", tactical, false);
 
         GameObject rig = Make("Camera Rig", null, false);
         rig.transform.position = new Vector3(12, 2, -1.5f);
         Make("Main Camera", rig).AddComponent<Camera>();
+        rig.AddComponent<CameraControl>().reticleToken = reticle;
         battleMaster.combatCamera = rig;
+
+        GameObject crate = Make("Supply Crate");
+        crate.transform.position = new Vector3(10, 4, -1);
+        crate.AddComponent<SpriteRenderer>();
+        Solid(crate, 0.5f);
+        crate.AddComponent<Rigidbody2D>();
+        crate.AddComponent<MonoControl>().actor.archetype = CombatEntity.EntityArchetype.Equipment;
+        GameObject crateSensor = Sensor("Crate Sensor", crate, interactLayer, 1.5f);
+        crateSensor.AddComponent<PhysicsTriggerSensor>().host = crate;
+        crate.AddComponent<SupplyBox>().sensor = crateSensor;
+
+        GameObject vehicle = Make("Vehicle");
+        vehicle.layer = vehicleLayer;
+        vehicle.transform.position = new Vector3(8, 0, -1);
+        vehicle.AddComponent<SpriteRenderer>();
+        Solid(vehicle, 1f);
+        VehicleMono chassis = vehicle.AddComponent<VehicleMono>();
+        chassis.chassis = vehicle;
+        chassis.primaryDoor = Make("Door", vehicle);
+        chassis.primaryDoor.transform.localPosition = new Vector3(0.6f, 0, 0);
+        MonoControl ride = vehicle.AddComponent<MonoControl>();
+        ride.actor.archetype = CombatEntity.EntityArchetype.VehicleInteractPoint;
+        ride.actor.vehicleStuff = chassis;
+        Sensor("Vehicle Sensor", vehicle, interactLayer, 2f).AddComponent<PhysicsTriggerSensor>().host = vehicle;
 
         Make("Troop Command").AddComponent<TroopCommand>();
         Make("EventSystem").AddComponent<EventSystem>();

@@ -192,10 +192,10 @@ public class FootControls : MonoBehaviour {
 			gameObject.Control().carriedObject = gameObject.Control().interactObject;
 			// The object takes the sprite's rotation and the anchor's position before being
 			// parented, so it sits at the anchor.
-			gameObject.Control().interactObject.gameObject.transform.rotation = gameObject.transform.Find("Sprite").gameObject.transform.rotation;
+			gameObject.Control().interactObject.gameObject.transform.rotation = gameObject.transform.Find("Player Sprite").gameObject.transform.rotation;
 			gameObject.Control().interactObject.gameObject.transform.position = 
-				gameObject.transform.Find("Sprite").gameObject.transform.Find("Object Anchor").gameObject.transform.position;
-			gameObject.Control().interactObject.gameObject.transform.SetParent(gameObject.transform.Find("Sprite").gameObject.transform.Find("Object Anchor").gameObject.transform);
+				gameObject.transform.Find("Player Sprite").gameObject.transform.Find("Object Anchor").gameObject.transform.position;
+			gameObject.Control().interactObject.gameObject.transform.SetParent(gameObject.transform.Find("Player Sprite").gameObject.transform.Find("Object Anchor").gameObject.transform);
 			// A carried crate is switched off until it is dropped.
 			gameObject.Control().interactObject.GetComponent<SupplyBox>().SetFunctional(false);
 			// The interact slot is cleared so the carried object is not also offered as an
@@ -230,9 +230,8 @@ public class FootControls : MonoBehaviour {
 		GameObject player = BattleMaster.playerBattleToken;
 		FindExitPoint(player);
 
-		// Detaching the children of the token's parent clears every sibling's parent as well, not
-		// only the player's.
-		player.transform.parent.DetachChildren();
+		// Takes the token off a vehicle's door; with no parent this changes nothing.
+		player.transform.SetParent(null);
 		// This sets all four quaternion components to zero, which is not the identity rotation.
 		player.transform.rotation = new Quaternion(0, 0, 0, 0);
 		player.Control().sprite.GetComponent<Collider2D>().enabled = true;

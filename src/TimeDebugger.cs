@@ -18,8 +18,8 @@ public class TimeDebugger : MonoBehaviour
     void Update()
     {
         timeDisplay.text = Time.deltaTime.ToString();
-        // Looks the player up by name every frame, so it fails if no object with that name exists.
+        // Reads the battle's player token, which stays set when the trooper is down.
         weaponReload.text =
-            GameObject.Find("PlayerMasterToken").Control().GetComponent<FireControl>().firingTimer.ToString();
+            BattleMaster.playerBattleToken.Control().GetComponent<FireControl>().firingTimer.ToString();
     }
 }

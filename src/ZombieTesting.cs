@@ -22,9 +22,9 @@ public class ZombieTesting : MonoBehaviour
         //MockingBoss references
         GameObject blank = Instantiate(zombiePrefab);
 
-        blank.Control().actor.weaponsList.Add(Indexes.weapons["t1 standard assault rifle"].Clone());
-        blank.Control().actor.weaponsList.Add(Indexes.weapons["t1 standard pistol"].Clone());
-        blank.Control().actor.armor = Indexes.armors["Debug Suit"].Clone();
+        blank.Control().actor.weaponsList.Add(Indexes.weapons["Assault Rifle"].Clone());
+        blank.Control().actor.weaponsList.Add(Indexes.weapons["Pistol"].Clone());
+        blank.Control().actor.armor = Indexes.armors["Light Recon Suit"].Clone();
         blank.Control().actor.factionOwnerName = "enemyFaction";
 
         blank.Control().actor.Initialize();

@@ -87,7 +87,11 @@ namespace UnityEngine
 
         internal static void DestroyNow(Object obj)
         {
-            if (obj is GameObject go) DestroyTree(go);
+            if (obj is GameObject go)
+            {
+                Physics2D.EndContacts(go);
+                DestroyTree(go);
+            }
             else if (obj is Component c) DestroyComponent(c);
         }
 

@@ -84,6 +84,15 @@ namespace UnityEngine
     {
         static readonly HashSet<(Collider2D, Collider2D)> ignored = new HashSet<(Collider2D, Collider2D)>();
         static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+        static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
+        const int ignoreRaycastLayer = 2;
+
+        /// <summary>The project's layer collision matrix: pairs of layers whose colliders never meet.</summary>
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            if (ignore) { ignoredLayers.Add((layer1, layer2)); ignoredLayers.Add((layer2, layer1)); }
+            else { ignoredLayers.Remove((layer1, layer2)); ignoredLayers.Remove((layer2, layer1)); }
+        }
 
         public static void IgnoreCollision(Collider2D a, Collider2D b, bool ignore = true)
         {
@@ -97,6 +106,16 @@ namespace UnityEngine
         {
             ignored.Clear();
             touching.Clear();
+        }
+
+        /// <summary>A destroyed object's colliders leave what they touch, as when they are switched off.</summary>
+        internal static void EndContacts(GameObject go)
+        {
+            foreach (var pair in touching.Where(p => p.Item1.transform.IsChildOf(go.transform) || p.Item2.transform.IsChildOf(go.transform)).ToArray())
+            {
+                touching.Remove(pair);
+                Tell(pair.Item1, pair.Item2, "OnTriggerExit2D");
+            }
         }
 
         internal static void Forget(GameObject go)
@@ -118,7 +137,8 @@ namespace UnityEngine
                 {
                     Collider2D a = colliders[i], b = colliders[j];
                     if ((a.isTrigger || b.isTrigger) && (a.Body != null || b.Body != null)
-                        && a.gameObject != b.gameObject && !ignored.Contains((a, b)) && a.Overlaps(b))
+                        && a.gameObject != b.gameObject && !ignored.Contains((a, b))
+                        && !ignoredLayers.Contains((a.gameObject.layer, b.gameObject.layer)) && a.Overlaps(b))
                         now.Add((a, b));
                 }
             foreach (var pair in touching.Where(p => !now.Contains(p) && !now.Contains((p.Item2, p.Item1))).ToArray())
@@ -146,14 +166,17 @@ namespace UnityEngine
                 if (c is MonoBehaviour mb && mb.enabled && mb.awoken && !mb.destroyed) Engine.Send(mb, message, other);
         }
 
+        /// <summary>Queries look at every layer but Ignore Raycast, as Unity's default mask does.</summary>
+        static List<Collider2D> Queried() => Colliders().Where(c => c.gameObject.layer != ignoreRaycastLayer).ToList();
+
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius) =>
-            Colliders().Where(c => c.DistanceTo(point) <= radius).ToArray();
+            Queried().Where(c => c.DistanceTo(point) <= radius).ToArray();
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity)
         {
             RaycastHit2D best = default;
             float bestDistance = float.PositiveInfinity;
-            foreach (Collider2D c in Colliders())
+            foreach (Collider2D c in Queried())
             {
                 var (min, max) = c.Bounds;
                 float enter = 0, exit = distance;
@@ -164,7 +187,8 @@ namespace UnityEngine
                 else if (!Slab(origin.x, direction.normalized.x, min.x, max.x, ref enter, ref exit)
                     || !Slab(origin.y, direction.normalized.y, min.y, max.y, ref enter, ref exit))
                     continue;
-                if (enter < bestDistance)
+                // Ties go to the collider nearest the viewer, the lowest z.
+                if (enter < bestDistance || enter == bestDistance && c.transform.position.z < best.transform.position.z)
                 {
                     bestDistance = enter;
                     best = new RaycastHit2D { collider = c, point = origin + direction.normalized * enter, distance = enter };
