@@ -17,11 +17,12 @@ public class Host
 
     public bool Finished => quit || Engine.QuitRequested;
 
-    /// <summary>Loads the first scene; the game starts in its Awake calls.</summary>
+    /// <summary>Loads the first scene, where the game starts in its Awake calls, and runs its first frame.</summary>
     public void Start()
     {
         SceneManager.LoadScene("PlanetMap");
         Engine.EndOfFrame();
+        Frames(1);
     }
 
     public void Frames(int count)

@@ -9,12 +9,6 @@ public class BattleTests
 {
     static string Text(string name) => Play.Find(name).GetComponent<TextMeshProUGUI>().text;
 
-    static void Freeze(GameObject enemy)
-    {
-        enemy.GetComponent<AI>().enabled = false;
-        enemy.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
-    }
-
     /// <summary>Walks the trooper with the movement keys, x first (1.5 units a second).</summary>
     static void WalkTo(Play play, Vector3 target)
     {
@@ -63,7 +57,7 @@ public class BattleTests
     {
         using var play = new Play();
         play.EnterCombat();
-        foreach (GameObject enemy in Play.Enemies) Freeze(enemy);
+        Play.FreezeEnemies();
         Transform rig = Play.Find("Camera Rig").transform;
         Camera camera = Camera.main;
 
@@ -96,7 +90,7 @@ public class BattleTests
     {
         using var play = new Play();
         play.EnterCombat();
-        foreach (GameObject enemy in Play.Enemies) Freeze(enemy);
+        Play.FreezeEnemies();
         CombatEntity hero = Play.Actor(Play.Player);
         Weapon rifle = hero.primaryWeapon;
 
@@ -131,7 +125,7 @@ public class BattleTests
     {
         using var play = new Play();
         play.EnterCombat();
-        foreach (GameObject enemy in Play.Enemies) Freeze(enemy);
+        Play.FreezeEnemies();
         GameObject cover = Engine.SceneObjects.Where(go => go.GetComponent<Cover>() != null)
             .OrderBy(go => Vector2.Distance(go.transform.position, Play.Player.transform.position)).First();
         Color natural = cover.GetComponent<Cover>().naturalColor;
@@ -157,7 +151,7 @@ public class BattleTests
     {
         using var play = new Play();
         play.EnterCombat();
-        foreach (GameObject enemy in Play.Enemies) Freeze(enemy);
+        Play.FreezeEnemies();
         GameObject crate = Play.Find("Supply Crate");
         CombatEntity hero = Play.Actor(Play.Player);
         WalkTo(play, crate.transform.position + new Vector3(0.6f, 0, 0));
@@ -189,7 +183,7 @@ public class BattleTests
     {
         using var play = new Play();
         play.EnterCombat();
-        foreach (GameObject enemy in Play.Enemies) Freeze(enemy);
+        Play.FreezeEnemies();
         GameObject vehicle = Play.Find("Vehicle");
         GameObject body = Play.Player.transform.Find("Player Sprite").gameObject;
         WalkTo(play, vehicle.transform.position + new Vector3(0.9f, 0, 0));
@@ -211,7 +205,7 @@ public class BattleTests
     {
         using var play = new Play();
         play.EnterCombat();
-        foreach (GameObject enemy in Play.Enemies) Freeze(enemy);
+        Play.FreezeEnemies();
         GameObject prefab = BattleMaster.staticBattleMaster.debugHostilePrefab;
         int before = Play.Enemies.Length;
 

@@ -65,7 +65,7 @@ public class CombatTests
     {
         using var play = new Play();
         play.EnterCombat();
-        foreach (GameObject enemy in Play.Enemies) Freeze(enemy);
+        Play.FreezeEnemies();
         Weapon rifle = Play.Actor(Play.Player).primaryWeapon;
         Assert.Equal("Assault Rifle", rifle.weaponName);
 
@@ -92,32 +92,12 @@ public class CombatTests
         Assert.Equal(0, Engine.ErrorCount);
     }
 
-    /// <summary>Takes the random cover off the field, so that rounds meet only what a test places.</summary>
-    static void ClearCover(Play play)
-    {
-        Object.Destroy(Play.Find("Cover Objects"));
-        play.Run("wait 1");
-    }
-
-    static void Place(GameObject go, Vector3 at) => go.transform.position = new Vector3(at.x, at.y, go.transform.position.z);
-
-    /// <summary>Stops an enemy's brain and its last step, so that it stands where a test puts it.</summary>
-    static void Freeze(GameObject enemy)
-    {
-        enemy.GetComponent<AI>().enabled = false;
-        enemy.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
-    }
-
     [Fact]
     public void K4_RoundsFlyHitThroughArmourAndKill()
     {
         using var play = new Play();
         play.EnterCombat("HMG");
-        GameObject target = Play.Enemies[0];
-        ClearCover(play);
-        foreach (GameObject other in Play.Enemies.Skip(1)) Place(other, new Vector3(24, 24));
-        Place(target, Play.Player.transform.position + new Vector3(2, 0, 0));
-        Freeze(target);
+        GameObject target = play.TargetAt(new Vector3(2, 0, 0));
         CombatEntity enemy = Play.Actor(target);
         float armour = enemy.armor.durability[0];
 
@@ -141,11 +121,7 @@ public class CombatTests
     {
         using var play = new Play();
         play.EnterCombat("Grenade Launcher");
-        GameObject target = Play.Enemies[0];
-        ClearCover(play);
-        foreach (GameObject other in Play.Enemies.Skip(1)) Place(other, new Vector3(24, 24));
-        Place(target, Play.Player.transform.position + new Vector3(0, 3, 0));
-        Freeze(target);
+        GameObject target = play.TargetAt(new Vector3(0, 3, 0));
         float armour = Play.Actor(target).armor.durability[0];
 
         play.Run("point " + target.name, "wait 1", "button 0 2");
@@ -169,8 +145,8 @@ public class CombatTests
         play.EnterCombat();
         GameObject hunter = Play.Enemies[0];
         float range = Play.Actor(hunter).primaryWeapon.range;
-        foreach (GameObject other in Play.Enemies.Skip(1)) Place(other, new Vector3(24, 24));
-        Place(hunter, Play.Player.transform.position + new Vector3(range * 1.4f, 0, 0));
+        foreach (GameObject other in Play.Enemies.Skip(1)) Play.Place(other, new Vector3(24, 24));
+        Play.Place(hunter, Play.Player.transform.position + new Vector3(range * 1.4f, 0, 0));
 
         play.Run("wait 1");
         AI brain = hunter.GetComponent<AI>();
@@ -181,7 +157,7 @@ public class CombatTests
         Assert.True(Vector3.Distance(hunter.transform.position, Play.Player.transform.position) < range);
         Assert.True(Play.Actor(hunter).primaryWeapon.magazineRounds < rounds);
 
-        Place(hunter, Play.Player.transform.position + new Vector3(0, range * 2.6f, 0));
+        Play.Place(hunter, Play.Player.transform.position + new Vector3(0, range * 2.6f, 0));
         play.Run("wait 1");
         Assert.Null(brain.mainObjective.hostileFocus);
 

@@ -116,6 +116,35 @@ public sealed class Play : IDisposable
 
     public static GameObject[] Enemies => Engine.SceneObjects.Where(go => go.GetComponent<AI>() != null && go.activeInHierarchy).ToArray();
 
+    public static void Place(GameObject go, Vector3 at) => go.transform.position = new Vector3(at.x, at.y, go.transform.position.z);
+
+    /// <summary>Stops an enemy's brain and its last step, so that it stands where a test puts it.</summary>
+    public static void Freeze(GameObject enemy)
+    {
+        enemy.GetComponent<AI>().enabled = false;
+        enemy.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+    }
+
+    public static void FreezeEnemies()
+    {
+        foreach (GameObject enemy in Enemies) Freeze(enemy);
+    }
+
+    /// <summary>
+    /// Takes the random cover off the field, sends the other enemies to a far corner and stands the
+    /// first, frozen, at an offset from the trooper: rounds then meet only that target.
+    /// </summary>
+    public GameObject TargetAt(Vector3 offset)
+    {
+        UnityEngine.Object.Destroy(Find("Cover Objects"));
+        Run("wait 1");
+        GameObject target = Enemies[0];
+        foreach (GameObject other in Enemies.Skip(1)) Place(other, new Vector3(24, 24));
+        Place(target, Player.transform.position + offset);
+        Freeze(target);
+        return target;
+    }
+
     /// <summary>Picks a primary weapon on the equipment screen, as a player would before a fight.</summary>
     public void ChoosePrimary(string weapon)
     {
