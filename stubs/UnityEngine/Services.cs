@@ -126,7 +126,7 @@ namespace UnityEngine
     {
         static System.Random generator = new System.Random();
         public static int Range(int minInclusive, int maxExclusive) => maxExclusive <= minInclusive ? minInclusive : generator.Next(minInclusive, maxExclusive);
-        public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)generator.NextDouble() * (maxInclusive - minInclusive);
+        public static float Range(float minInclusive, float maxInclusive) => minInclusive + generator.Next(0, 1 << 24) / (float)((1 << 24) - 1) * (maxInclusive - minInclusive);
     }
 }
 

@@ -29,6 +29,7 @@ public class StartTests
     public void C2_LaterStartLoadsTheSavedCampaign()
     {
         using var play = new Play().StartOnMap();
+        play.Run("hold D 10", "click GUI MainMenuButton", "click Main_Menu SaveGameButton");
         string system = Master.staticMaster.campaignMaster.activeSystem.systemName;
         string planet = Master.staticMaster.campaignMaster.activePlanet.planetName;
         Vector3 spot = Play.Find("PlayerPlanetObject").transform.position;
