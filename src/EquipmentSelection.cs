@@ -91,7 +91,7 @@ public class EquipmentSelection : MonoBehaviour
             armorDropdown.options.Add(toOption);
         }
 
-        // Two passes keep Basic gear in the primary support dropdown and Secondary gear in both
+        // Two passes keep Primary gear in the primary support dropdown and Secondary gear in both
         // auxiliary dropdowns, each keeping the index's order.
         foreach (SupportEquip equipListOne in Indexes.auxSupportGear.Values)
         {

@@ -58,8 +58,8 @@ public static class Indexes
 
     /// <summary>
     /// Not covered by IndexInitialized, so it runs once per campaign (New Game starts from a new
-    /// CampaignMaster); a second call on one campaign throws on the faction name. It also needs Master.staticMaster and its campaignMaster to exist
-    /// already.
+    /// CampaignMaster); a second call on one campaign throws on the faction name. It also needs
+    /// Master.staticMaster and its campaignMaster to exist already.
     /// </summary>
     public static void BuildMoreStuff()
     {

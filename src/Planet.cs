@@ -84,8 +84,8 @@ public class Planet
   }
 
   /// <summary>
-  /// Roll(0, 5) gives 0 to 4, which covers the five archetypes. The environment flags and description both
-  /// follow from the rolled archetype.
+  /// Roll(0, 5) gives 0 to 4, which covers the five archetypes. The environment flags and
+  /// description both follow from the rolled archetype.
   /// </summary>
   public void Initialize()
   {
