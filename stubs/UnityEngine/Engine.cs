@@ -200,8 +200,6 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
 
-        internal static bool HasMessage(MonoBehaviour mb, string message, int argCount) => FindMessage(mb.GetType(), message, argCount) != null;
-
         static MethodInfo FindMessage(Type type, string message, int argCount)
         {
             if (messages.TryGetValue((type, message), out MethodInfo found)) return found;

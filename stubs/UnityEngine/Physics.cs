@@ -47,13 +47,6 @@ namespace UnityEngine
             }
         }
 
-        internal bool Overlaps(Collider2D other)
-        {
-            var (a0, a1) = Bounds;
-            var (b0, b1) = other.Bounds;
-            return a0.x <= b1.x && b0.x <= a1.x && a0.y <= b1.y && b0.y <= a1.y;
-        }
-
         internal float DistanceTo(Vector2 point)
         {
             var (min, max) = Bounds;
@@ -130,15 +123,18 @@ namespace UnityEngine
             foreach (Rigidbody2D body in Engine.bodies.ToArray())
                 if (!body.destroyed && body.gameObject.InScene && body.gameObject.activeInHierarchy && body.velocity != Vector2.zero)
                     body.transform.position += (Vector3)(body.velocity * Time.fixedDeltaTime);
-            List<Collider2D> colliders = Colliders();
+            // Each collider's bounds and body are read once a step, not once for every pair.
+            var colliders = Colliders().Select(c => (collider: c, bounds: c.Bounds, body: c.Body != null)).ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
-                    Collider2D a = colliders[i], b = colliders[j];
-                    if ((a.isTrigger || b.isTrigger) && (a.Body != null || b.Body != null)
+                    var (a, (a0, a1), aBody) = colliders[i];
+                    var (b, (b0, b1), bBody) = colliders[j];
+                    if ((a.isTrigger || b.isTrigger) && (aBody || bBody)
                         && a.gameObject != b.gameObject && !ignored.Contains((a, b))
-                        && !ignoredLayers.Contains((a.gameObject.layer, b.gameObject.layer)) && a.Overlaps(b))
+                        && !ignoredLayers.Contains((a.gameObject.layer, b.gameObject.layer))
+                        && a0.x <= b1.x && b0.x <= a1.x && a0.y <= b1.y && b0.y <= a1.y)
                         now.Add((a, b));
                 }
             foreach (var pair in touching.Where(p => !now.Contains(p) && !now.Contains((p.Item2, p.Item1))).ToArray())

@@ -180,7 +180,6 @@ public class CampaignTests
 
     static TMP_Dropdown Dropdown(string name) => Play.Find(name).GetComponent<TMP_Dropdown>();
     static string Chosen(string name) => Dropdown(name).options[Dropdown(name).value].text;
-    static int IndexOf(string name, string option) => Dropdown(name).options.FindIndex(o => o.text == option);
 
     [Fact]
     public void C13_EquipmentScreenAppliesAndResetsTheLoadout()
@@ -197,12 +196,12 @@ public class CampaignTests
         Assert.Equal("Comms Pack", Chosen("Primary Support Dropdown"));
         Assert.Equal("Extended Ammunition Reserves", Chosen("Aux Support One Dropdown"));
 
-        play.Run($"select Primary_Weapon_Dropdown {IndexOf("Primary Weapon Dropdown", "HMG")}", "click Equipment_Screen ApplyButton");
+        play.Run($"select Primary_Weapon_Dropdown {Play.OptionIndex("Primary Weapon Dropdown", "HMG")}", "click Equipment_Screen ApplyButton");
         Assert.Equal("HMG", gear.primaryWeapon.weaponName);
         Assert.Contains("text GUI/weaponName: HMG", play.Run("show"));
         Assert.Equal(3, gear.supportEquip.Count);
 
-        play.Run($"select Armor_Dropdown {IndexOf("Armor Dropdown", "Medium Combat Suit")}", "click Equipment_Screen ApplyButton");
+        play.Run($"select Armor_Dropdown {Play.OptionIndex("Armor Dropdown", "Medium Combat Suit")}", "click Equipment_Screen ApplyButton");
         Assert.Equal(2, gear.supportEquip.Count);
 
         play.Run("select Primary_Weapon_Dropdown 0", "click Equipment_Screen ResetButton");

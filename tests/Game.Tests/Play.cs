@@ -145,12 +145,15 @@ public sealed class Play : IDisposable
         return target;
     }
 
+    /// <summary>Where an option stands in the dropdown on the named object.</summary>
+    public static int OptionIndex(string dropdown, string option) =>
+        Find(dropdown).GetComponent<TMPro.TMP_Dropdown>().options.FindIndex(o => o.text == option);
+
     /// <summary>Picks a primary weapon on the equipment screen, as a player would before a fight.</summary>
     public void ChoosePrimary(string weapon)
     {
         Run("click GUI FormationButton");
-        int index = Find("Primary Weapon Dropdown").GetComponent<TMPro.TMP_Dropdown>().options.FindIndex(o => o.text == weapon);
-        Run($"select Primary_Weapon_Dropdown {index}", "click Equipment_Screen ApplyButton", "click GUI FormationButton");
+        Run($"select Primary_Weapon_Dropdown {OptionIndex("Primary Weapon Dropdown", weapon)}", "click Equipment_Screen ApplyButton", "click GUI FormationButton");
     }
 
     /// <summary>Drives a token or the ship to a point with the movement keys, x first.</summary>
