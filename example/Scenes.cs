@@ -369,5 +369,12 @@ public static class Scenes
 
         Make("Troop Command").AddComponent<TroopCommand>();
         Make("EventSystem").AddComponent<EventSystem>();
+
+        // The debug spawners join the battle only when GAME_DEBUG_SPAWNERS is set.
+        if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_DEBUG_SPAWNERS")))
+        {
+            Make("Director").AddComponent<Director>().enemySpawns = new[] { hostile.gameObject };
+            Make("Zombie Testing").AddComponent<ZombieTesting>().zombiePrefab = hostile.gameObject;
+        }
     }
 }

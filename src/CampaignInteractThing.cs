@@ -27,22 +27,33 @@ public abstract class CampaignInteractThing : MonoBehaviour
         playerNearby = false;
     }
 
+    /// <summary>
+    /// The frame of the last switch, so that one E press makes one switch.
+    /// </summary>
+    static int entryFrame = -1;
+
     public void ScanEntry()
     {
-        if (playerNearby && Input.GetKeyDown(KeyCode.E))
+        if (playerNearby && Input.GetKeyDown(KeyCode.E) && entryFrame != Time.frameCount)
         {
             Debug.Log("E key pressed, ScanEntry thinking...");
             if (Master.Scale == Master.GameScale.Space)
             {
                 Debug.Log("Scale is space...");
-                // The GameObject name is used as the planetsList key, so space planets must keep
-                // their planet name; a mismatch throws KeyNotFoundException.
+                // In space only a planet makes itself the active planet. The GameObject name is
+                // used as the planetsList key, so space planets must keep their planet name.
+                if (!(this is PlanetMono))
+                {
+                    return;
+                }
+                entryFrame = Time.frameCount;
                 Master.staticMaster.campaignMaster.activePlanet = Master.staticMaster.campaignMaster.activeSystem.planetsList[gameObject.name];
                 SceneControl.SceneControlLogic();
             }
             else
             {
                 Debug.Log("Scale is not space...");
+                entryFrame = Time.frameCount;
                 SceneControl.SceneControlLogic();
             }
         }

@@ -145,11 +145,11 @@ public class EquipmentSelection : MonoBehaviour
                 secondaryWeaponDropdown.value = i;
             }
         }
-        // The auxiliary dropdowns are walked with the primary support dropdown's index, so they
-        // must have at least as many options or this throws.
-        for (byte i = 0; i < primarySupportGearDropdown.options.Count; i++)
+        // Walked to the longer of the support lists (both auxiliary dropdowns hold the same
+        // options); each dropdown is read within its own options.
+        for (byte i = 0; i < System.Math.Max(primarySupportGearDropdown.options.Count, auxSupportGearOneDropdown.options.Count); i++)
         {
-            if (gearIn.supportEquip.Count >= 1)
+            if (gearIn.supportEquip.Count >= 1 && i < primarySupportGearDropdown.options.Count)
             {
                 if (gearIn.supportEquip[0].equipName == primarySupportGearDropdown.options[i].text)
                 {
@@ -157,7 +157,7 @@ public class EquipmentSelection : MonoBehaviour
                 }
 
             }
-            if (gearIn.supportEquip.Count >= 2)
+            if (gearIn.supportEquip.Count >= 2 && i < auxSupportGearOneDropdown.options.Count)
             {
                 if (gearIn.supportEquip[1].equipName == auxSupportGearOneDropdown.options[i].text)
                 {
@@ -165,7 +165,7 @@ public class EquipmentSelection : MonoBehaviour
                 }
 
             }
-            if (gearIn.supportEquip.Count >= 3)
+            if (gearIn.supportEquip.Count >= 3 && i < auxSupportGearTwoDropdown.options.Count)
             {
                 if (gearIn.supportEquip[2].equipName == auxSupportGearTwoDropdown.options[i].text)
                 {

@@ -23,13 +23,12 @@ public class FightingDataPanel : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // Set in Start, which runs after the first OnEnable, so the text calls there run before
-        // actor is assigned.
         actor = hostObject.Control().actor;
     }
 
     void OnEnable()
     {
+        actor = hostObject.Control().actor;
         SetPrimaryText();
         SetArmorText();
     }

@@ -127,6 +127,7 @@ public class FireControl : MonoBehaviour {
 	}
 
 	public void Reload(MonoControl shooter) {
+		hostWeapon = shooter.actor.primaryWeapon;
 		bool NonfullMagazine() {
 			if (hostWeapon.magazineRounds < hostWeapon.magazineCap) {
 				return true;

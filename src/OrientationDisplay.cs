@@ -23,7 +23,7 @@ public class OrientationDisplay : MonoBehaviour
     }
 
     /// <summary>
-    /// The location label is left unchanged for scopes other than Planet and System.
+    /// The location label is left unchanged for scopes other than Planet and Space.
     /// </summary>
     void AdjustLabels()
     {

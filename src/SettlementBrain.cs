@@ -51,11 +51,17 @@ public class SettlementBrain : MonoBehaviour
         // Assumes a "Great Faction" exists and holds a subfaction keyed by this settlement's
         // owner, otherwise the lookup throws.
         Subfaction fact = staticMaster.campaignMaster.factionsDict["Great Faction"].subfactions[settlement.ownerRef];
-        raidingParty.partyName = $"{settlement.settlementName} Raiders {DebugCampaignTimer.counter}";
+        // The name takes the timer counter's number, raised past names the faction already holds
+        // (a later start begins the counter at 0 again beside saved raiders).
+        int raiderNumber = DebugCampaignTimer.counter;
+        raidingParty.partyName = $"{settlement.settlementName} Raiders {raiderNumber}";
+        while (!fact.MayAddArmy(raidingParty))
+        {
+          raiderNumber++;
+          raidingParty.partyName = $"{settlement.settlementName} Raiders {raiderNumber}";
+        }
         raidingParty.factionRef = fact.subfactionTrueName;
 
-        // The party name includes the timer counter; a name already in use skips setup, but the
-        // party is still returned and created.
         if (fact.MayAddArmy(raidingParty))
         {
           raidingParty.targetRef = staticMaster.campaignMaster.playerParty.partyName;

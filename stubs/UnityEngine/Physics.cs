@@ -15,7 +15,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger { get; set; }
-        public Vector2 offset { get; set; }
         public Vector2 size { get; set; } = new Vector2(1, 1);
 
         internal Rigidbody2D Body
@@ -39,7 +38,7 @@ namespace UnityEngine
             {
                 Vector3 scale = transform.localScale;
                 for (Transform t = transform.parent; t != null; t = t.parent) scale = Vector3.Scale(scale, t.localScale);
-                Vector2 centre = transform.position + transform.rotation * Vector3.Scale(scale, offset);
+                Vector2 centre = transform.position;
                 float hx = Math.Abs(size.x * scale.x) / 2, hy = Math.Abs(size.y * scale.y) / 2;
                 Vector3 right = transform.rotation * new Vector3(1, 0, 0);
                 float ex = Math.Abs(right.x) * hx + Math.Abs(right.y) * hy, ey = Math.Abs(right.y) * hx + Math.Abs(right.x) * hy;
@@ -68,7 +67,6 @@ namespace UnityEngine
     {
         public Collider2D collider { get; internal set; }
         public Vector2 point { get; internal set; }
-        public float distance { get; internal set; }
         public Transform transform => collider == null ? null : collider.transform;
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
@@ -187,7 +185,7 @@ namespace UnityEngine
                 if (enter < bestDistance || enter == bestDistance && c.transform.position.z < best.transform.position.z)
                 {
                     bestDistance = enter;
-                    best = new RaycastHit2D { collider = c, point = origin + direction.normalized * enter, distance = enter };
+                    best = new RaycastHit2D { collider = c, point = origin + direction.normalized * enter };
                 }
             }
             return best;

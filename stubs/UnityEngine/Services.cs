@@ -13,10 +13,16 @@ namespace UnityEngine
         public static float fixedDeltaTime => frameSeconds;
         public static float deltaTime => inFixedStep ? fixedDeltaTime : frameSeconds * timeScale;
         public static float time { get; private set; }
-        internal static void EndFrame() => time += frameSeconds * timeScale;
+        public static int frameCount { get; private set; }
+        internal static void EndFrame()
+        {
+            time += frameSeconds * timeScale;
+            frameCount++;
+        }
         internal static void Reset()
         {
             time = 0;
+            frameCount = 0;
             timeScale = 1f;
             inFixedStep = false;
         }

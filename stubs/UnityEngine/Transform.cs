@@ -67,11 +67,6 @@ namespace UnityEngine
             return null;
         }
 
-        public void DetachChildren()
-        {
-            foreach (Transform child in children.ToArray()) child.SetParent(null);
-        }
-
         public bool IsChildOf(Transform other) => this == other || (parentTransform != null && parentTransform.IsChildOf(other));
     }
 }

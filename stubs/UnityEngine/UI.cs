@@ -34,7 +34,19 @@ namespace TMPro
         }
 
         public List<OptionData> options { get; set; } = new List<OptionData>();
-        public int value { get; set; }
-        public void ClearOptions() => options.Clear();
+
+        /// <summary>Kept within the options, as the package does.</summary>
+        public int value
+        {
+            get => chosen;
+            set => chosen = System.Math.Clamp(value, 0, System.Math.Max(options.Count - 1, 0));
+        }
+        int chosen;
+
+        public void ClearOptions()
+        {
+            options.Clear();
+            chosen = 0;
+        }
     }
 }

@@ -24,31 +24,32 @@ public class BattleTests
         GameObject enemy = Play.Enemies[0];
         Transform rig = Play.Find("Camera Rig").transform;
 
-        play.Run("point " + enemy.name, "wait 2");
-        Assert.NotNull(Play.Find("Status Bars"));
-        Assert.Null(Play.Find("Info Panel"));
-
         play.Run("press Space", "wait 1");
         Assert.True(TacticalMode.tacticalPause);
         Assert.Equal(0f, Time.timeScale);
         Assert.NotNull(Play.Find("Pause Label"));
         Assert.NotNull(Play.Find("Pause Panel"));
-        Vector3 frozen = enemy.transform.position;
-        float x = rig.position.x;
-        play.Run("hold D 4");
-        Assert.Equal(frozen, enemy.transform.position);
-        Assert.Equal(x + 3f, rig.position.x, 3);
 
+        // The first look at the enemy, paused, shows its own gear.
         play.Run("point " + enemy.name, "wait 2");
         Assert.Equal(Play.Actor(enemy).primaryWeapon.weaponName, Text("weaponLabel"));
         Assert.Equal(Play.Actor(enemy).armor.name, Text("armorLabel"));
         bool outguns = Play.Actor(enemy).primaryWeapon.damage > Play.Actor(Play.Player).armor.reduction;
         Assert.Equal(outguns ? Color.red : Color.white, Play.Find("weaponDamageLabel").GetComponent<TextMeshProUGUI>().color);
 
+        Vector3 frozen = enemy.transform.position;
+        float x = rig.position.x;
+        play.Run("hold D 4");
+        Assert.Equal(frozen, enemy.transform.position);
+        Assert.Equal(x + 3f, rig.position.x, 3);
+
         play.Run("press Space", "wait 1");
         Assert.False(TacticalMode.tacticalPause);
         Assert.Equal(1f, Time.timeScale);
         Assert.Null(Play.Find("Pause Label"));
+        play.Run("point " + enemy.name, "wait 2");
+        Assert.NotNull(Play.Find("Status Bars"));
+        Assert.Null(Play.Find("Info Panel"));
         Assert.Equal(0, Engine.ErrorCount);
     }
 
@@ -204,20 +205,16 @@ public class BattleTests
     public void K13_DebugSpawnersAddEnemies()
     {
         using var play = new Play();
-        play.EnterCombat();
+        System.Environment.SetEnvironmentVariable("GAME_DEBUG_SPAWNERS", "1");
+        try { play.EnterCombat(); }
+        finally { System.Environment.SetEnvironmentVariable("GAME_DEBUG_SPAWNERS", null); }
         Play.FreezeEnemies();
-        GameObject prefab = BattleMaster.staticBattleMaster.debugHostilePrefab;
-        int before = Play.Enemies.Length;
 
-        // Scene objects holding the spawners, as a scene that has them would.
-        new GameObject("Director").AddComponent<Director>().enemySpawns = new[] { prefab };
-        new GameObject("Zombie Testing").AddComponent<ZombieTesting>().zombiePrefab = prefab;
-        play.Run("wait 155");
-        Assert.Equal(before + 1, Play.Enemies.Length);
-
-        play.Run("wait 360");
-        GameObject zombie = Play.Enemies.Last();
-        Assert.Equal(before + 4, Play.Enemies.Length);
+        // Up to 10.1 s into the battle (frames of 0.02 s): three spawns, then the zombie.
+        play.Run($"wait {(int)((10.1f - Play.Find("Director").GetComponent<Director>().time) / 0.02f)}");
+        GameObject[] spawned = Play.Enemies.Where(e => e.name == "Hostile Trooper(Clone)").ToArray();
+        Assert.Equal(4, spawned.Length);
+        GameObject zombie = spawned.Last();
         Assert.Equal(new[] { "Assault Rifle", "Pistol" }, Play.Actor(zombie).weaponsList.Select(w => w.weaponName));
         Assert.Equal("Light Recon Suit", Play.Actor(zombie).armor.name);
         Assert.Equal("enemyFaction", Play.Actor(zombie).factionOwnerName);

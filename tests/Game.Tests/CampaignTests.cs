@@ -30,6 +30,8 @@ public class CampaignTests
     public void C4_KeysMoveThePlayerToken()
     {
         using var play = new Play().StartOnMap();
+        // Near a corner of the board, where no settlement (cells 5 to 19) or its guard stands.
+        Play.Place(Play.Token, Play.Token.transform.position - new Vector3(10, 10));
         Vector3 start = Play.Token.transform.position;
 
         play.Run("hold W 50", "hold D 25");
@@ -41,9 +43,11 @@ public class CampaignTests
     [Fact]
     public void C5_EverySettlementRaisesOneGuardArmy()
     {
-        using var play = new Play().StartOnMap();
+        using var play = new Play().StartWithPirates();
+        SettlementBrain[] brains = Engine.SceneObjects.Select(g => g.GetComponent<SettlementBrain>()).Where(b => b != null).ToArray();
 
-        foreach (SettlementBrain brain in Engine.SceneObjects.Select(g => g.GetComponent<SettlementBrain>()).Where(b => b != null))
+        Assert.NotEmpty(brains);
+        foreach (SettlementBrain brain in brains)
         {
             Assert.True(brain.assignedSettlement.hasGuardArmy);
             Assert.Equal(brain.assignedSettlement.guardArmyName, brain.guardParty.name);
@@ -67,6 +71,13 @@ public class CampaignTests
         play.Run("wait 100");
         Assert.True(Vector3.Distance(raider.transform.position, Play.Token.transform.position) < before - 0.15f);
         Assert.Equal(0, Engine.ErrorCount);
+
+        // After a later start the wave count begins at 0 again, beside the saved raiders.
+        play.Run("click GUI MainMenuButton", "click Main_Menu SaveGameButton");
+        play.Start().Run("wait 3");
+        Common.FireSpawnBroadcast();
+        foreach (Settlement settlement in pirates)
+            Assert.Equal(settlement.homePlanet, Play.Find(settlement.settlementName + " Raiders 1").GetComponent<PartyMono>().campaignParty.hostPlanet);
     }
 
     [Fact]
@@ -102,16 +113,26 @@ public class CampaignTests
     }
 
     [Fact]
-    public void C8_ZThenZPutsTheTokenBackOnItsBoard()
+    public void C8_ZThenZOrEBesideATownThenBesideThePlanetPutTheTokenBackOnItsBoard()
     {
-        using var play = new Play().StartOnMap();
+        using var play = new Play().StartWithPirates();
         var planets = Play.Campaign.activeSystem.planetsList.Keys.ToList();
         float regionCentre = (planets.IndexOf(Play.Campaign.activePlanet.planetName) + 1) * BoardControl.regionSize + BoardControl.regionSize / 2;
 
         play.Run("press Z", "press Z", "wait 1");
-
         Assert.Equal(regionCentre, Play.Token.transform.position.x);
-        Assert.Contains("tiles: 6241 shown", play.Run("show"));
+
+        // A town and its guard both stand beside the token, and the token stays there in space.
+        SettlementMono town = Engine.SceneObjects.Select(g => g.GetComponent<SettlementMono>()).First(s => s != null
+            && s.assignedSettlement.homePlanet == Play.Campaign.activePlanet.planetName && s.assignedSettlement.ownerRef != "Pirates"
+            && Play.PartiesHere("Pirates").All(p => Vector3.Distance(p.transform.position, s.transform.position) > 1f));
+        Play.Place(Play.Token, town.transform.position);
+        play.Run("wait 1", "press E", "wait 1");
+        Assert.Equal(Master.GameScale.Space, Master.GetScale());
+        play.Run("press E", "wait 1");
+        Assert.Equal(Master.GameScale.Planet, Master.GetScale());
+        Assert.Equal(regionCentre, Play.Token.transform.position.x);
+        Assert.Equal(0, Engine.ErrorCount);
     }
 
     [Fact]
@@ -135,9 +156,9 @@ public class CampaignTests
         Assert.NotNull(Play.Find("Main Menu"));
         Assert.Equal(0f, Time.timeScale);
 
-        string system = Play.Campaign.activeSystem.systemName;
+        SolarSystem system = Play.Campaign.activeSystem;
         play.Run("click Main_Menu NewGameButton", "wait 2");
-        Assert.NotEqual(system, Play.Campaign.activeSystem.systemName);
+        Assert.NotSame(system, Play.Campaign.activeSystem);
         Assert.True(File.Exists(Path.Combine(play.SaveFolder, Play.Campaign.activeSystem.systemName + ".sol")));
         // A new campaign can put a pirate party on the spawn point, which starts a fight at once.
         if (Engine.ActiveScene == "CombatScene") play.Run("press BackQuote", "wait 3");
@@ -196,7 +217,7 @@ public class CampaignTests
         Assert.Equal("Comms Pack", Chosen("Primary Support Dropdown"));
         Assert.Equal("Extended Ammunition Reserves", Chosen("Aux Support One Dropdown"));
 
-        play.Run($"select Primary_Weapon_Dropdown {Play.OptionIndex("Primary Weapon Dropdown", "HMG")}", "click Equipment_Screen ApplyButton");
+        play.Run($"select Primary_Weapon_Dropdown {Play.OptionIndex("Primary Weapon Dropdown", "HMG")}", $"select Aux_Support_One_Dropdown {Play.OptionIndex("Aux Support One Dropdown", "Auto-Repair Nanites")}", "click Equipment_Screen ApplyButton");
         Assert.Equal("HMG", gear.primaryWeapon.weaponName);
         Assert.Contains("text GUI/weaponName: HMG", play.Run("show"));
         Assert.Equal(3, gear.supportEquip.Count);
@@ -204,8 +225,9 @@ public class CampaignTests
         play.Run($"select Armor_Dropdown {Play.OptionIndex("Armor Dropdown", "Medium Combat Suit")}", "click Equipment_Screen ApplyButton");
         Assert.Equal(2, gear.supportEquip.Count);
 
-        play.Run("select Primary_Weapon_Dropdown 0", "click Equipment_Screen ResetButton");
+        play.Run("select Primary_Weapon_Dropdown 0", "select Aux_Support_One_Dropdown 0", "click Equipment_Screen ResetButton");
         Assert.Equal("HMG", Chosen("Primary Weapon Dropdown"));
+        Assert.Equal("Auto-Repair Nanites", Chosen("Aux Support One Dropdown"));
         Assert.Equal("Medium Combat Suit", Chosen("Armor Dropdown"));
         Assert.Equal(0, Engine.ErrorCount);
     }

@@ -77,15 +77,17 @@ public class CombatTests
         Assert.True(rifle.currentRecoil < 0.05f);
 
         short reserve = rifle.reserveRounds, spent = (short)(30 - rifle.magazineRounds);
+        play.Run("press Q", "wait 1", "button 0 3");
+        Weapon pistol = Play.Actor(Play.Player).primaryWeapon;
+        Assert.True(pistol.weaponName == "Pistol" && pistol.magazineRounds < pistol.magazineCap);
+        play.Run("press Q", "wait 1");
+        Assert.Same(rifle, Play.Actor(Play.Player).primaryWeapon);
+
+        // R reloads the weapon in hand, not the one fired last.
         play.Run("press R", "wait 1");
         Assert.Equal(30, rifle.magazineRounds);
         Assert.Equal(reserve - spent, rifle.reserveRounds);
         Assert.True(rifle.isReloading);
-
-        play.Run("press Q", "wait 1");
-        Assert.Equal("Pistol", Play.Actor(Play.Player).primaryWeapon.weaponName);
-        play.Run("press Q", "wait 1");
-        Assert.Same(rifle, Play.Actor(Play.Player).primaryWeapon);
 
         play.Run("wait 120", "button 0 100");
         Assert.True(rifle.isReloading && rifle.magazineRounds == 30);
@@ -203,6 +205,8 @@ public class CombatTests
         using (var play = new Play())
         {
             play.EnterCombat();
+            // Cover from noise could stand in the way out.
+            Object.Destroy(Play.Find("Cover Objects"));
             play.Run("hold S+F 120", "wait 2");
             Assert.Equal("PlanetMap", Engine.ActiveScene);
             Assert.Equal(0, Engine.ErrorCount);
@@ -222,6 +226,7 @@ public class CombatTests
         play.Run("wait 3");
         Assert.Equal("PlanetMap", Engine.ActiveScene);
         Assert.Equal(Master.GameScale.Planet, Master.GetScale());
+        Assert.Equal(0, Engine.ErrorCount);
 
         play.EnterCombat();
         play.Run("press BackQuote", "wait 2");

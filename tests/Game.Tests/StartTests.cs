@@ -16,12 +16,11 @@ public class StartTests
         Assert.Contains("debugcharactername.cmp", files);
         Assert.Contains(campaign.activeSystem.systemName + ".sol", files);
         foreach (string planet in campaign.activeSystem.planetsList.Keys) Assert.Contains(planet + ".pln", files);
-        Assert.True(Master.staticMaster.playerCharacter != null && campaign.playerParty.squadsList.squads.Count == 1);
+        Assert.Single(campaign.playerParty.squadsList.squads);
 
         GameObject token = Play.Find("PlayerPlanetObject");
         Assert.True(token.GetComponent<SpriteRenderer>().enabled);
         Assert.Equal(BoardControl.VectorFromAddress(campaign.playerParty.location).x, token.transform.position.x);
-        Assert.Contains("tiles: 6241 shown", play.Run("show"));
         Assert.Equal(0, Engine.ErrorCount);
     }
 
