@@ -38,10 +38,11 @@ public class BattleTests
         Assert.Equal(outguns ? Color.red : Color.white, Play.Find("weaponDamageLabel").GetComponent<TextMeshProUGUI>().color);
 
         Vector3 frozen = enemy.transform.position;
-        float x = rig.position.x;
+        Vector3 from = rig.position;
+        // The pan runs along the rig's own axes, which the loose follow may have turned.
         play.Run("hold D 4");
         Assert.Equal(frozen, enemy.transform.position);
-        Assert.Equal(x + 3f, rig.position.x, 3);
+        Assert.Equal(3f, Vector2.Distance(from, rig.position), 3);
 
         play.Run("press Space", "wait 1");
         Assert.False(TacticalMode.tacticalPause);
@@ -63,7 +64,9 @@ public class BattleTests
         Camera camera = Camera.main;
 
         play.Run("hold D+F 60", "wait 60");
-        Assert.True(Vector2.Distance(rig.position, Play.Player.transform.position) < 3.2f);
+        // The loose follow keeps the trooper within 3 units of the rig on each axis.
+        Vector3 gap = Play.Player.transform.position - rig.position;
+        Assert.True(System.Math.Abs(gap.x) < 3.1f && System.Math.Abs(gap.y) < 3.1f);
 
         play.Run("mouse 640 700", "hold Mouse1 10");
         Vector2 lead = Play.Player.transform.Find("Player Sprite").Find("Camera Scoot Anchor").position;
