@@ -145,9 +145,8 @@ public class EquipmentSelection : MonoBehaviour
                 secondaryWeaponDropdown.value = i;
             }
         }
-        // Walked to the longer of the support lists (both auxiliary dropdowns hold the same
-        // options); each dropdown is read within its own options.
-        for (byte i = 0; i < System.Math.Max(primarySupportGearDropdown.options.Count, auxSupportGearOneDropdown.options.Count); i++)
+        // Walked to the longest support list; each dropdown is read within its own options.
+        for (byte i = 0; i < System.Math.Max(primarySupportGearDropdown.options.Count, System.Math.Max(auxSupportGearOneDropdown.options.Count, auxSupportGearTwoDropdown.options.Count)); i++)
         {
             if (gearIn.supportEquip.Count >= 1 && i < primarySupportGearDropdown.options.Count)
             {

@@ -54,12 +54,10 @@ public class SettlementBrain : MonoBehaviour
         // The name takes the timer counter's number, raised past names the faction already holds
         // (a later start begins the counter at 0 again beside saved raiders).
         int raiderNumber = DebugCampaignTimer.counter;
-        raidingParty.partyName = $"{settlement.settlementName} Raiders {raiderNumber}";
-        while (!fact.MayAddArmy(raidingParty))
+        do
         {
-          raiderNumber++;
-          raidingParty.partyName = $"{settlement.settlementName} Raiders {raiderNumber}";
-        }
+          raidingParty.partyName = $"{settlement.settlementName} Raiders {raiderNumber++}";
+        } while (!fact.MayAddArmy(raidingParty));
         raidingParty.factionRef = fact.subfactionTrueName;
 
         if (fact.MayAddArmy(raidingParty))
