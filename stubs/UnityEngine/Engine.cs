@@ -47,11 +47,11 @@ namespace UnityEngine
             Input.Reset();
         }
 
-        /// <summary>One frame: FixedUpdate and physics, Update, then destroys and a requested scene load.</summary>
+        /// <summary>One frame: Start (also for behaviours made during it), FixedUpdate and physics, Update, then destroys and a requested scene load.</summary>
         public static void Frame()
         {
             Input.BeginFrame();
-            foreach (MonoBehaviour mb in Behaviours()) StartIfNeeded(mb);
+            for (int i = 0; i < looping.Count; i++) StartIfNeeded(looping[i]);
             if (Time.timeScale > 0)
             {
                 Time.inFixedStep = true;

@@ -16,6 +16,13 @@ public class CombatTests
         Assert.Contains("Transitioning to combat scene", play.Output);
         Assert.True(File.Exists(Path.Combine(play.SaveFolder, "debugcharactername.cmp")));
         Assert.Equal(0, Engine.ErrorCount);
+
+        // The save made on entering combat holds the token on the pirates: a later start goes back into the fight.
+        play.Start().Run("wait 5");
+        Assert.Equal("CombatScene", Engine.ActiveScene);
+        Assert.NotNull(Play.Find("Battle Master"));
+        Assert.NotNull(Play.Player);
+        Assert.Equal(0, Engine.ErrorCount);
     }
 
     [Fact]

@@ -39,6 +39,8 @@ public sealed class Play : IDisposable
                 else if (value is bool || value is byte || value is Enum) field.SetValue(null, Activator.CreateInstance(field.FieldType));
             }
         SceneControl.playerEncounter = new Encounter();
+        // The frame of the last E switch: a new process has none, and its frame count starts over.
+        typeof(CampaignInteractThing).GetField("entryFrame", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, -1);
         Console.SetOut(output);
         Host = new Host(output);
         Host.Start();
@@ -67,9 +69,9 @@ public sealed class Play : IDisposable
             && p.campaignParty.hostPlanet == Campaign.activePlanet.planetName && p.gameObject != Token)
         .ToArray();
 
-    /// <summary>A pirate party on the player's planet with no other party within a unit of it.</summary>
+    /// <summary>A pirate party on the player's planet with no other party within two units of it, so the token touches it alone.</summary>
     public static PartyMono LonePirate => PartiesHere("Pirates")
-        .FirstOrDefault(p => PartiesHere(null).Count(o => Vector3.Distance(o.transform.position, p.transform.position) < 1f) == 1);
+        .FirstOrDefault(p => PartiesHere(null).Count(o => Vector3.Distance(o.transform.position, p.transform.position) < 2f) == 1);
 
     /// <summary>
     /// A first start that stays on the map: a new campaign can place a pirate party right on the
