@@ -69,9 +69,12 @@ public sealed class Play : IDisposable
             && p.campaignParty.hostPlanet == Campaign.activePlanet.planetName && p.gameObject != Token)
         .ToArray();
 
-    /// <summary>A pirate party on the player's planet with no other party within two units of it, so the token touches it alone.</summary>
-    public static PartyMono LonePirate => PartiesHere("Pirates")
-        .FirstOrDefault(p => PartiesHere(null).Count(o => Vector3.Distance(o.transform.position, p.transform.position) < 2f) == 1);
+    /// <summary>A pirate party on the player's planet that the token can meet alone.</summary>
+    public static PartyMono LonePirate => PartiesHere("Pirates").FirstOrDefault(Alone);
+
+    /// <summary>No other party within a unit of the party, nor of the spot a unit to its left where the token sets off.</summary>
+    public static bool Alone(PartyMono party) => PartiesHere(null).All(o => o == party
+        || Vector3.Distance(o.transform.position, party.transform.position) >= 1f && Vector3.Distance(o.transform.position, party.transform.position - new Vector3(1, 0)) >= 1f);
 
     /// <summary>
     /// A first start that stays on the map: a new campaign can place a pirate party right on the
@@ -106,7 +109,10 @@ public sealed class Play : IDisposable
     {
         StartWithPirates();
         if (weapon != null) ChoosePrimary(weapon);
-        DriveTo(Token, LonePirate.transform.position);
+        PartyMono pirates = LonePirate;
+        Place(Token, pirates.transform.position - new Vector3(1, 0));
+        Run("wait 1");
+        DriveTo(Token, pirates.transform.position);
         for (int i = 0; i < 50 && Engine.ActiveScene != "CombatScene"; i++) Run("wait 1");
         Run("wait 2");
         return SceneControl.playerEncounter.involvedArmies.Values.First(p => p.partyName != "Your Party");

@@ -88,10 +88,9 @@ public class RulesTests
     {
         using var play = new Play().StartWithPirates();
         PartyMono friend = Play.PartiesHere(null)
-            .Where(p => p.campaignParty.factionRef != "Pirates" && Play.PartiesHere(null).Count(o => Vector3.Distance(o.transform.position, p.transform.position) < 2f) == 1)
+            .Where(p => p.campaignParty.factionRef != "Pirates" && Play.Alone(p))
             .OrderBy(p => Vector3.Distance(p.transform.position, Play.Token.transform.position)).First();
 
-        // From a unit away; no other party stands within two units of the friend, so none is on the way.
         Play.Place(Play.Token, friend.transform.position - new Vector3(1, 0));
         play.Run("wait 1");
         play.DriveTo(Play.Token, friend.transform.position);
