@@ -85,6 +85,10 @@ public class CampaignTests
     {
         using var play = new Play().StartOnMap();
         var planets = Play.Campaign.activeSystem.planetsList.Values.ToList();
+        // The token lands at the centre of the planet's region; a party standing there would start a fight.
+        Vector2 Landing(Planet p) => new Vector2((planets.IndexOf(p) + 1) * BoardControl.regionSize + BoardControl.regionSize / 2, BoardControl.regionSize / 2);
+        Planet goal = planets.Last(p => !Engine.SceneObjects.Any(go => go.GetComponent<PartyMono>() != null && go != Play.Token
+            && Vector2.Distance(go.transform.position, Landing(p)) < 1f));
 
         play.Run("press Z", "wait 1");
         GameObject ship = SolarHandler.playerShipTrue;
@@ -100,14 +104,12 @@ public class CampaignTests
 
         play.Run("hold W 10");
         Assert.True(ship.GetComponent<ShipSpriteManager>().shipFlare.activeSelf);
-        Planet goal = planets[planets.Count - 1];
         play.DriveTo(ship, BoardControl.VectorFromAddress(goal.planetLoc));
         play.Run("press E", "wait 1");
 
         Assert.Equal(goal.planetName, Play.Campaign.activePlanet.planetName);
         Assert.False(ship.activeSelf);
-        float regionCentre = (planets.Count) * BoardControl.regionSize + BoardControl.regionSize / 2;
-        Assert.Equal(regionCentre, Play.Token.transform.position.x);
+        Assert.Equal(Landing(goal).x, Play.Token.transform.position.x);
         Assert.True(Play.Token.GetComponent<SpriteRenderer>().enabled);
         Assert.Equal(0, Engine.ErrorCount);
     }
