@@ -85,10 +85,9 @@ public class CampaignTests
     {
         using var play = new Play().StartOnMap();
         var planets = Play.Campaign.activeSystem.planetsList.Values.ToList();
-        // The token lands at the centre of the planet's region; a party standing there would start a fight.
-        Vector2 Landing(Planet p) => new Vector2((planets.IndexOf(p) + 1) * BoardControl.regionSize + BoardControl.regionSize / 2, BoardControl.regionSize / 2);
+        // A party standing where the token lands would start a fight.
         Planet goal = planets.Last(p => !Engine.SceneObjects.Any(go => go.GetComponent<PartyMono>() != null && go != Play.Token
-            && Vector2.Distance(go.transform.position, Landing(p)) < 1f));
+            && Vector2.Distance(go.transform.position, Play.Landing(p.planetName)) < 1f));
 
         play.Run("press Z", "wait 1");
         GameObject ship = SolarHandler.playerShipTrue;
@@ -109,7 +108,7 @@ public class CampaignTests
 
         Assert.Equal(goal.planetName, Play.Campaign.activePlanet.planetName);
         Assert.False(ship.activeSelf);
-        Assert.Equal(Landing(goal).x, Play.Token.transform.position.x);
+        Assert.Equal(Play.Landing(goal.planetName).x, Play.Token.transform.position.x);
         Assert.True(Play.Token.GetComponent<SpriteRenderer>().enabled);
         Assert.Equal(0, Engine.ErrorCount);
     }
@@ -118,8 +117,7 @@ public class CampaignTests
     public void C8_ZThenZOrEBesideATownThenBesideThePlanetPutTheTokenBackOnItsBoard()
     {
         using var play = new Play().StartWithPirates();
-        var planets = Play.Campaign.activeSystem.planetsList.Keys.ToList();
-        float regionCentre = (planets.IndexOf(Play.Campaign.activePlanet.planetName) + 1) * BoardControl.regionSize + BoardControl.regionSize / 2;
+        float regionCentre = Play.Landing(Play.Campaign.activePlanet.planetName).x;
 
         play.Run("press Z", "press Z", "wait 1");
         Assert.Equal(regionCentre, Play.Token.transform.position.x);

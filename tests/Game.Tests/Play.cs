@@ -109,10 +109,7 @@ public sealed class Play : IDisposable
     {
         StartWithPirates();
         if (weapon != null) ChoosePrimary(weapon);
-        PartyMono pirates = LonePirate;
-        Place(Token, pirates.transform.position - new Vector3(1, 0));
-        Run("wait 1");
-        DriveTo(Token, pirates.transform.position);
+        DriveInto(LonePirate);
         for (int i = 0; i < 50 && Engine.ActiveScene != "CombatScene"; i++) Run("wait 1");
         Run("wait 2");
         return SceneControl.playerEncounter.involvedArmies.Values.First(p => p.partyName != "Your Party");
@@ -163,6 +160,18 @@ public sealed class Play : IDisposable
         Run("click GUI FormationButton");
         Run($"select Primary_Weapon_Dropdown {OptionIndex("Primary Weapon Dropdown", weapon)}", "click Equipment_Screen ApplyButton", "click GUI FormationButton");
     }
+
+    /// <summary>Sets the token a unit left of a party that stands <see cref="Alone"/>, then drives it into the party.</summary>
+    public void DriveInto(PartyMono party)
+    {
+        Place(Token, party.transform.position - new Vector3(1, 0));
+        Run("wait 1");
+        DriveTo(Token, party.transform.position);
+    }
+
+    /// <summary>The centre of a planet's board region, where the token lands on it.</summary>
+    public static Vector2 Landing(string planet) => new Vector2(
+        (Campaign.activeSystem.planetsList.Keys.ToList().IndexOf(planet) + 1) * BoardControl.regionSize + BoardControl.regionSize / 2, BoardControl.regionSize / 2);
 
     /// <summary>Drives a token or the ship to a point with the movement keys, x first.</summary>
     public void DriveTo(GameObject mover, Vector3 target, float unitsPerFrame = 0.03f)

@@ -91,9 +91,7 @@ public class RulesTests
             .Where(p => p.campaignParty.factionRef != "Pirates" && Play.Alone(p))
             .OrderBy(p => Vector3.Distance(p.transform.position, Play.Token.transform.position)).First();
 
-        Play.Place(Play.Token, friend.transform.position - new Vector3(1, 0));
-        play.Run("wait 1");
-        play.DriveTo(Play.Token, friend.transform.position);
+        play.DriveInto(friend);
         play.Run("wait 3");
 
         Assert.Contains("Parties not hostile to one another", play.Output);
