@@ -208,7 +208,7 @@ public class BoardControl : MonoBehaviour
         #region Clean up combat
         Debug.Log("Calling prototype clean combat...");
 
-        string temp = SceneControl.playerEncounter.involvedArmies.Values.ToString();
+        string temp = string.Join(", ", SceneControl.playerEncounter.involvedArmies.Keys);
 
         Debug.Log("Involved parties: " + temp);
         Encounter.CalcCasualties();
@@ -297,7 +297,7 @@ public class BoardControl : MonoBehaviour
     {
         Planet newPlanet = new Planet {
             planetName = name + " " + NameGenerator.GetLetterModifier(planetNumber, letterSet),
-            planetLoc = new Address((float)(Common.Roll(1, 100) / 4), (float)(Common.Roll(1, 100) / 4))
+            planetLoc = new Address(Common.Roll(1, 100) / 4f, Common.Roll(1, 100) / 4f)
         };
         newPlanet.Initialize();
         newPlanet.tileMap = PlanetMapGenesis();

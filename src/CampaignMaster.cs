@@ -93,8 +93,7 @@ public class CampaignMaster
                 // With Roll's exclusive upper bound this gives 1 or 2 for the defaults of 1 and 3.
                 var numberOfCities = Common.Roll(settlementMin, settlementMax);
                 Debug.Log(string.Format("Building {0} settlements", numberOfCities));
-                // The bound is inclusive, so a roll of 2 runs three passes (c = 0, 1, 2).
-                for (short c = 0; c <= numberOfCities; c++)
+                for (short c = 0; c < numberOfCities; c++)
                 {
                     Debug.Log(string.Format("Building settlement {0} of {1}", c, numberOfCities));
 

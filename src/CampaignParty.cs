@@ -63,9 +63,8 @@ public class CampaignParty
                 outgoingArmy.hostPlanet = sponsorSettlement.homePlanet;
                 outgoingArmy.location = BoardControl.AddressFromVector(sponsor);
                 outgoingArmy.squadsList = new Roster();
-                // The template is added itself, not a copy, so every party given the same template
-                // shares that one Squad.
-                outgoingArmy.squadsList.squads.Add(Indexes.squadTemplates.RandomThing());
+                // A copy of the template, so parties given the same template do not share one Squad.
+                outgoingArmy.squadsList.squads.Add(Indexes.squadTemplates.RandomThing().Clone());
                 ownerFaction.TryAddArmy(outgoingArmy);
             }
         }

@@ -123,9 +123,9 @@ public static class Common
     /// </summary>
     public static UInt16 Roll(ushort max) { return (UInt16)UnityEngine.Random.Range(0, (short)max); }
     /// <summary>
-    /// The integer overload excludes the upper bound, so this gives 1 to 9.
+    /// The integer overload excludes the upper bound, so 11 gives 1 to 10.
     /// </summary>
-    public static UInt16 RollTen() { return (UInt16)UnityEngine.Random.Range(1, 10); }
+    public static UInt16 RollTen() { return (UInt16)UnityEngine.Random.Range(1, 11); }
     //--------------------------------------------------
     // MAY ADD only if not already in the list
     //--------------------------------------------------
@@ -188,8 +188,8 @@ public static class Common
     //-----------------------------------------
     public static bool CoinFlip()
     {
-        // Roll(0, 100) gives 0 to 99, so 0–50 wins 51 of 100 rolls, slightly favoring true.
-        if (Roll(0, 100) <= 50)
+        // Roll(0, 100) gives 0 to 99, so 0–49 wins 50 of 100 rolls.
+        if (Roll(0, 100) < 50)
         {
             return true;
         }

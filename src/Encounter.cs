@@ -19,7 +19,7 @@ public class Encounter {
 		Subfaction attackerFaction = Master.staticMaster.campaignMaster.factionsDict["Great Faction"].
 			subfactions[attacker.factionRef];
 
-		// CheckAdd logs an error when the same key and value are already present.
+		// CheckAdd logs an error when the key is already present.
 		involvedFactions.CheckAdd(attackerFaction.subfactionTrueName, attackerFaction);
 		involvedArmies.CheckAdd(attacker.partyName, attacker);
 	}

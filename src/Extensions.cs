@@ -37,9 +37,7 @@ public static class Extensions {
 		var keys = new List<Key>(origin.Keys);
 		var values = new List<Value>(origin.Values);
 		if (origin.Keys.Count == origin.Values.Count) {
-			// The byte index wraps after 255, so a dictionary with more than 255 entries never
-			// finishes copying.
-			for (byte i = 0; i < keys.Count; i++) {
+			for (int i = 0; i < keys.Count; i++) {
 				temp.Add(keys[i], values[i]);
 			}
 			return temp;
@@ -158,9 +156,7 @@ public static class Extensions {
 		moveTo.Add(thingy);
 	}
 	public static void CheckAdd<Key,Value>(this Dictionary<Key, Value> dictIn, Key keyIn, Value valueIn) {
-		// A key that already exists still gets added when its value differs, and Dictionary.Add
-		// then throws.
-		if (!dictIn.ContainsKey(keyIn) || !dictIn.ContainsValue(valueIn)) {
+		if (!dictIn.ContainsKey(keyIn)) {
 			dictIn.Add(keyIn, valueIn);
 		} else {
 			Debug.LogError("Tried to add duplicate entry to dictionary: " + keyIn);

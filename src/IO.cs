@@ -22,7 +22,7 @@ public class IO
         string filePath = path + characterName + suffix;
 
         System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bFormatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-        System.IO.FileStream fileStream = new System.IO.FileStream(filePath, System.IO.FileMode.Create);
+        using System.IO.FileStream fileStream = new System.IO.FileStream(filePath, System.IO.FileMode.Create);
 
         bFormatter.Serialize(fileStream, dataIn);
 
@@ -35,7 +35,7 @@ public class IO
         string filePath = path + systemIn.systemName + systemSuffix;
 
         System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bFormatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-        System.IO.FileStream fileStream = new System.IO.FileStream(filePath, System.IO.FileMode.Create);
+        using System.IO.FileStream fileStream = new System.IO.FileStream(filePath, System.IO.FileMode.Create);
 
         bFormatter.Serialize(fileStream, systemIn);
 
@@ -51,7 +51,7 @@ public class IO
 
         //Formatter and filestream, enables file creation
         System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bFormatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-        System.IO.FileStream fileStream = new System.IO.FileStream(filePath, System.IO.FileMode.Create);
+        using System.IO.FileStream fileStream = new System.IO.FileStream(filePath, System.IO.FileMode.Create);
         
         //Serialize the passed in file and push it to the desired directory
         bFormatter.Serialize(fileStream, planetIn);
@@ -80,8 +80,9 @@ public class IO
             string filepath = path + "debugcharactername" + suffix;
 
             System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bFormatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-            System.IO.FileStream fileStream = new System.IO.FileStream(filepath, System.IO.FileMode.Open);
+            using System.IO.FileStream fileStream = new System.IO.FileStream(filepath, System.IO.FileMode.Open);
 
+            bFormatter.Binder = new SaveBinder();
             Master.staticMaster.saveFile = (SaveData)bFormatter.Deserialize(fileStream);
             Master.staticMaster.campaignMaster = Master.staticMaster.saveFile.campaignMaster;
 
@@ -109,8 +110,9 @@ public class IO
             string filepath = path + systemName + systemSuffix;
 
             System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bFormatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-            System.IO.FileStream fileStream = new System.IO.FileStream(filepath, System.IO.FileMode.Open);
+            using System.IO.FileStream fileStream = new System.IO.FileStream(filepath, System.IO.FileMode.Open);
 
+            bFormatter.Binder = new SaveBinder();
             Master.staticMaster.campaignMaster.activeSystem = (SolarSystem)bFormatter.Deserialize(fileStream);
 
             fileStream.Close();
@@ -136,8 +138,9 @@ public class IO
             string filepath = path + planetName + planetSuffix;
 
             System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bFormatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-            System.IO.FileStream fileStream = new System.IO.FileStream(filepath, System.IO.FileMode.Open);
+            using System.IO.FileStream fileStream = new System.IO.FileStream(filepath, System.IO.FileMode.Open);
 
+            bFormatter.Binder = new SaveBinder();
             Master.staticMaster.campaignMaster.activePlanet = (Planet)bFormatter.Deserialize(fileStream);
 
             fileStream.Close();
@@ -154,4 +157,36 @@ public class IO
         return false;
     }
     #endregion
+
+    /// <summary>
+    /// Lets a save file hold only the game's own types and the strings, values and collections
+    /// they are built of, so a replaced file cannot make the formatter build any other type.
+    /// </summary>
+    class SaveBinder : System.Runtime.Serialization.SerializationBinder
+    {
+        static readonly string[] collections = { "System.Collections.Generic.List`1", "System.Collections.Generic.Dictionary`2", "System.Collections.Generic.KeyValuePair`2", "System.Collections.Generic.GenericEqualityComparer`1", "System.Collections.Generic.EnumEqualityComparer`1" };
+
+        public override System.Type BindToType(string assemblyName, string typeName)
+        {
+            System.Type type = System.Type.GetType(typeName + ", " + assemblyName);
+            if (type == null || !Allowed(type))
+            {
+                throw new System.Runtime.Serialization.SerializationException("A save file may not hold " + typeName);
+            }
+            return type;
+        }
+
+        static bool Allowed(System.Type type)
+        {
+            if (type.IsArray)
+            {
+                return Allowed(type.GetElementType());
+            }
+            if (type.IsGenericType)
+            {
+                return type.Assembly == typeof(string).Assembly && System.Array.IndexOf(collections, type.GetGenericTypeDefinition().FullName) >= 0 && System.Array.TrueForAll(type.GetGenericArguments(), Allowed);
+            }
+            return type.Assembly == typeof(IO).Assembly || type.IsPrimitive || type == typeof(string);
+        }
+    }
 }

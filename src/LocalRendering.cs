@@ -55,7 +55,7 @@ public class LocalRendering : MonoBehaviour
     //Passed in method from GameObjectOrbit
     private void CalcRendering(string planetName)
     {
-        Renderer renderer = gameObject.GetComponent<Renderer>();
+        Renderer renderer = GetComponentInChildren<Renderer>();
         
         if (GetComponent<PartyMono>().campaignParty.hostPlanet == planetName)
         {
@@ -120,7 +120,7 @@ public class LocalRendering : MonoBehaviour
                 flashEffect = false;
                 flashCurrent = 0;
 
-                this.GetComponent<Renderer>().material.color = naturalColor;
+                rendering.material.color = naturalColor;
             }
         }
     }

@@ -55,6 +55,7 @@ public class Master : MonoBehaviour
         else
         {
             Destroy(this);
+            return;
         }
         #endregion
 

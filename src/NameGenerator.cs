@@ -42,8 +42,7 @@ public static class NameGenerator
     }
     else
     {
-      // Personal names are not removed after use, so duplicates are possible; these lists start
-      // empty and must be filled before this branch runs.
+      // Personal names are not removed after use, so duplicates are possible.
       if (Common.CoinFlip()) result = personalFemNames.RandomThing();
       else result = personalMascNames.RandomThing();
       result += " " + personalLastNames.RandomThing();
@@ -171,9 +170,9 @@ public static class NameGenerator
       "Sagan", "Oppenheimer", "Lovelace", "Hubble", "Maxwell", "Planck",
     };
 
-  static private List<string> personalMascNames = new List<string>();
-  static private List<string> personalFemNames = new List<string>();
-  static private List<string> personalLastNames = new List<string>();
+  static private List<string> personalMascNames = new List<string> { "Marcus", "Elias", "Tobias", "Viktor", "Jonah", "Rafael" };
+  static private List<string> personalFemNames = new List<string> { "Mira", "Selene", "Ada", "Lena", "Iris", "Noor" };
+  static private List<string> personalLastNames = new List<string> { "Vance", "Okafor", "Reyes", "Halloran", "Ivanova", "Castellan" };
 
   static private List<string> freeSystemsNames = new List<string>();
 

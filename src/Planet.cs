@@ -35,7 +35,7 @@ public class Planet
         habitable = true;
         break;
       case PlanetArchetype.barrenRock:
-        atmosphere = true;
+        atmosphere = false;
         habitable = false;
         break;
       case PlanetArchetype.toxic:

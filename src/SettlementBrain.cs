@@ -67,7 +67,7 @@ public class SettlementBrain : MonoBehaviour
           raidingParty.location = BoardControl.AddressFromVector(sponsor);
 
           raidingParty.squadsList = new Roster();
-          raidingParty.squadsList.squads.Add(Indexes.squadTemplates.RandomThing());
+          raidingParty.squadsList.squads.Add(Indexes.squadTemplates.RandomThing().Clone());
 
           fact.TryAddArmy(raidingParty);
         }

@@ -48,6 +48,17 @@ public class Squad
 
   public List<SquadPosition> positions = new List<SquadPosition>();
   public StandardObjective primaryObjective = StandardObjective.Capture;
+
+  /// <summary>
+  /// A copy with its own head counts and positions, so a party's losses stay its own.
+  /// </summary>
+  public Squad Clone()
+  {
+    Squad copy = (Squad)MemberwiseClone();
+    copy.troops = (short[])troops.Clone();
+    copy.positions = positions.ConvertAll(position => position.Clone());
+    return copy;
+  }
 }
 
 [System.Serializable]
@@ -63,6 +74,11 @@ public class SquadPosition
   public Status trooperStatus;
   public string positionName;
   public Loadout trooperLoadout;
+
+  public SquadPosition Clone()
+  {
+    return (SquadPosition)MemberwiseClone();
+  }
 }
 
 [Serializable]

@@ -40,5 +40,10 @@ public class StartTests
         Assert.Equal(planet, Master.staticMaster.campaignMaster.activePlanet.planetName);
         Assert.Equal(spot, Play.Find("PlayerPlanetObject").transform.position);
         Assert.Equal(0, Engine.ErrorCount);
+
+        // A second Master leaves the running campaign as it is.
+        CampaignMaster campaign = Play.Campaign;
+        new GameObject("Second Master").AddComponent<Master>();
+        Assert.Same(campaign, Play.Campaign);
     }
 }
