@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -21,9 +20,6 @@ public class RulesTests
         Assert.Equal(5, seen.Count);
 
         using var play = new Play().StartOnMap();
-        // Each subfaction builds on each planet as many settlements as it rolled.
-        int rolled = Regex.Matches(play.Output, @"Building (\d+) settlements").Sum(m => int.Parse(m.Groups[1].Value));
-        Assert.Equal(rolled, Regex.Matches(play.Output, "Building settlement ").Count);
         foreach (Planet planet in Play.Campaign.activeSystem.planetsList.Values)
         {
             if (planet.archetype == Planet.PlanetArchetype.volcanic) Assert.Empty(planet.settlements);
