@@ -97,6 +97,8 @@ public class AI : MonoBehaviour
 
     void MoveTo()
     {
+        // The unit stands still unless the chase below sets its velocity again this step.
+        this.gameObject.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
         // Chasing only runs when no move command is pending.
         if(sendTo == false)
         {

@@ -256,11 +256,9 @@ public class BattleMaster : MonoBehaviour
 
             case "small solid":
                 Debug.Log("Firing small solid round");
-                // Spread is added straight to the quaternion's z component, not as an angle in
-                // degrees.
+                // Spread turns the aim by up to offset radians either way.
                 float offset = originWeapon.accuracy + originWeapon.currentRecoil;
-                Quaternion newQuat = shooter.Control().independentRotate;
-                newQuat.z = newQuat.z + UnityEngine.Random.Range(-offset,offset);
+                Quaternion newQuat = shooter.Control().independentRotate * Quaternion.Euler(0, 0, UnityEngine.Random.Range(-offset,offset) * Mathf.Rad2Deg);
                 GameObject newBullet = Instantiate(staticBattleMaster.bullets[0], shooter.transform.position, newQuat);
                 newBullet.GetComponent<Unguided>().shooter = shooter.GetComponent<MonoControl>().actor; 
                 newBullet.GetComponent<Unguided>().hostWeapon = newBullet.GetComponent<Unguided>().shooter.primaryWeapon;
@@ -291,8 +289,7 @@ public class BattleMaster : MonoBehaviour
     {
         Debug.Log("Firing a grenade");
         float offset = originWeapon.accuracy + originWeapon.currentRecoil;
-        Quaternion newQuat = shooter.Control().independentRotate;
-        newQuat.z = newQuat.z + UnityEngine.Random.Range(-offset,offset);
+        Quaternion newQuat = shooter.Control().independentRotate * Quaternion.Euler(0, 0, UnityEngine.Random.Range(-offset,offset) * Mathf.Rad2Deg);
         // Grenades use the second bullet prefab, so the bullets list needs at least two entries.
         GameObject newBullet = Instantiate(staticBattleMaster.bullets[1], shooter.transform.position, newQuat);
         newBullet.GetComponent<Unguided>().shooter = shooter.GetComponent<MonoControl>().actor; 

@@ -53,7 +53,7 @@ public class Battlefield : MonoBehaviour
                 // High ground gets the most cover, a 36 in 101 chance when Roll includes both
                 // ends.
                 if
-                (elevation <= 1f && elevation >= 0.66f)
+                (elevation >= 0.66f)
                 {
                     tile.GetComponent<Renderer>().material.color = Color.white;
                     if(Common.Roll(0,100) <= 35)

@@ -35,7 +35,7 @@ public class BeamWeapon : MonoBehaviour
                 endPoint = Camera.main.ScreenToWorldPoint(endPoint);
                 endPoint.z = 0;
                 beam.SetPosition(0, shooter.transform.position);
-                beam.SetPosition(1, new Vector2(shooter.transform.position.y+originWeapon.range,shooter.transform.position.x));
+                beam.SetPosition(1, endPoint);
             }
         }
         beam.enabled = true;

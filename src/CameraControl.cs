@@ -87,11 +87,10 @@ public class CameraControl : MonoBehaviour
         Vector3 origin = BattleMaster.playerBattleToken.gameObject.transform.position;
         Vector3 reticle = reticleToken.gameObject.transform.position;
 
-        float xDist = origin.x - reticle.x;
-        float yDist = origin.y - reticle.y;
+        float xMid = (origin.x + reticle.x) / 2;
+        float yMid = (origin.y + reticle.y) / 2;
 
-        // This returns the token-minus-reticle difference, not the average of the two points.
-        return new Vector3(xDist, yDist, -1);
+        return new Vector3(xMid, yMid, -1);
     }
 
     void FollowLogic()

@@ -57,7 +57,7 @@ public class CombatEntity
         {
             speedModifier += baseSpeed;
         }
-        adjustedSpeed = baseSpeed - armor.speedPenalty + speedModifier;
+        adjustedSpeed = baseSpeed - (armor != null ? armor.speedPenalty : 0) + speedModifier;
         if (aiming)
         {
             adjustedSpeed /= 2;

@@ -34,17 +34,17 @@ public class Cover : MonoBehaviour
     void RenderColor() {
         Color color = new Color();
         float value = hostObject.gameObject.Control().actor.armor.DamagePercent();
-        // A value of 1 and 0.51 or above both give green. The 0.11 to 0.50 band gives yellow and
+        // A value of 1 and 0.51 or above both give green. From 0.11 up to 0.51 gives yellow and
         // anything below gives red.
         if (value == 1) {
             color = new Color(Color.green.r, Color.green.g, Color.green.b, opacity);
         } else if (value >= 0.51f) {
             color = Color.green;
             color.a = opacity;
-        } else if (value >= 0.11f && value <= 0.50f) {
+        } else if (value >= 0.11f) {
             color = Color.yellow;
             color.a = opacity;
-        } else if (value >= 0.0f && value <= 0.30f) {
+        } else {
             color = Color.red;
             color.a = opacity;
         }

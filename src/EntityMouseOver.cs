@@ -51,14 +51,10 @@ public class EntityMouseOver : MonoBehaviour
         // A zero-direction ray acts as a point test at the cursor's world position.
         RaycastHit2D hit = Physics2D.Raycast(mouseOverRayCast, Vector2.zero);
 
-        // A hit on some other collider leaves mouseOver unchanged; it only resets when nothing at
-        // all is under the cursor.
+        // Over this entity's own collider only; another collider under the cursor ends the hover.
         if (hit.collider != null)
         {
-            if (hit.collider.gameObject == gameObject)
-            {
-                mouseOver = true;
-            }
+            mouseOver = hit.collider.gameObject == gameObject;
         }
         else
         {

@@ -28,11 +28,9 @@ public class EquipmentSelection : MonoBehaviour
 
     void OnEnable()
     {
-        // The options are cleared first because SetLists only appends, and this runs on every
-        // enable.
+        // The options and permitted lists are cleared first because SetLists only appends, and
+        // this runs on every enable.
         ClearAll();
-        // The permitted lists are never cleared, so each enable appends another copy of every item
-        // to them.
         SetLists();
         // Options must already be filled here, since preselection matches dropdown text against
         // the loadout's names.
@@ -183,6 +181,11 @@ public class EquipmentSelection : MonoBehaviour
         primarySupportGearDropdown.ClearOptions();
         auxSupportGearOneDropdown.ClearOptions();
         auxSupportGearTwoDropdown.ClearOptions();
+        permittedArmor.Clear();
+        permittedPrimary.Clear();
+        permittedSecondary.Clear();
+        permittedActiveSupport.Clear();
+        permittedAuxSupport.Clear();
     }
 
     private void Confirm()

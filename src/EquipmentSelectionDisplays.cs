@@ -68,22 +68,30 @@ public class EquipmentSelectionDisplays : MonoBehaviour
             if (optionsSet.trooperGear != null)
             {
                 displayedGear = optionsSet.trooperGear;
-                // With no support equipment nothing is refreshed, including armour and weapons.
+                ResetArmor();
+                ResetPrimaryWeapon();
+                ResetSecondaryWeapon();
                 if (optionsSet.trooperGear.supportEquip.Count >= 1)
                 {
-                    ResetArmor();
-                    ResetPrimaryWeapon();
-                    ResetSecondaryWeapon();
                     ResetPrimaryEquip();
-                    // Auxiliary slots refresh only when present, so an absent one keeps its
-                    // previous text.
+                    // An auxiliary slot the loadout does not hold is shown blank.
                     if (optionsSet.trooperGear.supportEquip.Count >= 2)
                     {
                         ResetAuxOne();
                     }
+                    else
+                    {
+                        auxEquipOneName.text = "";
+                        auxEquipOneDescription.text = "";
+                    }
                     if (optionsSet.trooperGear.supportEquip.Count >= 3)
                     {
                         ResetAuxTwo();
+                    }
+                    else
+                    {
+                        auxEquipTwoName.text = "";
+                        auxEquipTwoDescription.text = "";
                     }
                 }
             }

@@ -5,15 +5,16 @@ public class Explosion : MonoBehaviour
     public GameObject explosionSprite;
     public float flashDuration = 1f;
     public bool countdownFlash;
+    float flashLeft;
     private void Update()
     {
         if(countdownFlash)
         {
-            // Once the countdown reaches zero the object is disabled, but flashDuration is not
-            // reset here, so a reused object would disable again right away.
-            flashDuration -= Time.deltaTime;
-            if (flashDuration <= 0)
+            // Each detonation counts down a full flashDuration, so a reused object flashes again.
+            flashLeft -= Time.deltaTime;
+            if (flashLeft <= 0)
             {
+                countdownFlash = false;
                 gameObject.SetActive(false);
             }
         }
@@ -26,12 +27,13 @@ public class Explosion : MonoBehaviour
     {
         Debug.LogWarning("Explosion triggered");
         explosionSprite.SetActive(true);
+        flashLeft = flashDuration;
         countdownFlash = true;
         CalcDamage();
     }
     /// <summary>
-    /// Everything with a control inside a 0.5 radius is hit once per collider with the host
-    /// weapon's damage, with no falloff and no faction check.
+    /// Everything with a control inside a 0.5 radius is hit once with the host weapon's damage,
+    /// with no falloff and no faction check.
     /// </summary>
     private void CalcDamage()
     {
@@ -47,9 +49,10 @@ public class Explosion : MonoBehaviour
         CombatEntity shootah = hostObject.GetComponent<Unguided>().shooter;
 
         Collider2D[] hits = Physics2D.OverlapCircleAll(rangeOrigin, rangeRadius);
+        var struck = new System.Collections.Generic.List<MonoControl>();
         foreach (Collider2D uName in hits)
         {
-            if (uName.gameObject.Control() != null)
+            if (uName.gameObject.Control() != null && Common.TryAdd(uName.gameObject.Control(), struck))
             {
                 uName.gameObject.Control().actor.GetHit(altWeapon, shootah);
             }

@@ -173,7 +173,7 @@ public class FootControls : MonoBehaviour {
 					if (gameObject.Control().carriedObject == null) {
 						// Only an object with a SupplyBox component can be grabbed, and it must
 						// have mayCarry set.
-						if (gameObject.Control().interactObject.GetComponent<SupplyBox>().mayCarry == true) {
+						if (gameObject.Control().interactObject.GetComponent<SupplyBox>() != null && gameObject.Control().interactObject.GetComponent<SupplyBox>().mayCarry == true) {
 							GrabObject();
 						}
 					}
@@ -232,8 +232,7 @@ public class FootControls : MonoBehaviour {
 
 		// Takes the token off a vehicle's door; with no parent this changes nothing.
 		player.transform.SetParent(null);
-		// This sets all four quaternion components to zero, which is not the identity rotation.
-		player.transform.rotation = new Quaternion(0, 0, 0, 0);
+		player.transform.rotation = Quaternion.identity;
 		player.Control().sprite.GetComponent<Collider2D>().enabled = true;
 		player.Control().sprite.SetActive(true);
 		player.GetComponent<PrimaryControls>().controlPattern = PrimaryControls.ControlPattern.foot;

@@ -36,8 +36,6 @@ public class Reticle : MonoBehaviour
     {
         if(Input.GetKeyUp(KeyCode.H))
         {
-            // The flag changes, but Cursor.visible is only set in Start, so toggling does not
-            // change the cursor afterward.
             if (showMouse)
             {
                 showMouse = false;
@@ -46,6 +44,7 @@ public class Reticle : MonoBehaviour
             {
                 showMouse = true;
             }
+            Cursor.visible = showMouse;
         }
     }
     

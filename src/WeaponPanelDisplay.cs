@@ -46,11 +46,11 @@ public class WeaponPanelDisplay : MonoBehaviour
         {
             panel.color = Color.gray;
         }
-        else if(ammoPercent >= 0.11f && ammoPercent <= 0.5f)
+        else if(ammoPercent > 0.3f && ammoPercent <= 0.5f)
         {
             panel.color = Color.yellow;
         }
-        else if(ammoPercent >= 0.1f && ammoPercent <= 0.3f)
+        else if(ammoPercent > 0f && ammoPercent <= 0.3f)
         {
             panel.color = Color.red;
         }

@@ -41,12 +41,12 @@ public class WheeledMovement : MonoBehaviour
 
     public void RequestBrake()
     {
-        if(accelerationCurrent < accelerationCap)
+        if(accelerationCurrent > 0)
         {
             accelerationCurrent -= Time.deltaTime * 5.0f;
         }
 
-        if (accelerationCurrent < 0.5 * accelerationCap)
+        if (accelerationCurrent < 0)
         {
             accelerationCurrent += Time.deltaTime * 5.0f;
         }
@@ -110,7 +110,7 @@ public class WheeledMovement : MonoBehaviour
 
     private void Reverse()
     {
-        if(accelerationCurrent < (0.5 * accelerationCap))
+        if(accelerationCurrent > -(0.5 * accelerationCap))
         {
             accelerationCurrent -= Time.deltaTime * 3.0f;
         }

@@ -106,6 +106,10 @@ public class BattleTests
         Assert.Equal(rifle.reserveRounds.ToString(), Text("Reserve Readout"));
         Assert.Equal("Assault Rifle", Text("Weapon Label"));
         Assert.Equal(Color.white, Play.Find("Weapon Panel").GetComponent<Image>().color);
+        rifle.magazineRounds = 6;
+        play.Run("wait 1");
+        Assert.Equal(Color.red, Play.Find("Weapon Panel").GetComponent<Image>().color);
+        rifle.magazineRounds = 30;
         Assert.Equal("Heavy Assault Suit", Play.Player.transform.Find("Player Sprite").GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal("Assault Rifle", Play.Player.transform.Find("Player Sprite").Find("Weapon").GetComponent<SpriteRenderer>().sprite.name);
 
@@ -191,6 +195,8 @@ public class BattleTests
         GameObject vehicle = Play.Find("Vehicle");
         GameObject body = Play.Player.transform.Find("Player Sprite").gameObject;
         WalkTo(play, vehicle.transform.position + new Vector3(0.9f, 0, 0));
+        play.Run("press G", "wait 1");
+        Assert.Null(Play.Player.GetComponent<MonoControl>().carriedObject);
 
         play.Run("press E", "wait 1");
         Assert.False(body.activeSelf);

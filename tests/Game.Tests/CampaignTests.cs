@@ -224,6 +224,7 @@ public class CampaignTests
 
         play.Run($"select Armor_Dropdown {Play.OptionIndex("Armor Dropdown", "Medium Combat Suit")}", "click Equipment_Screen ApplyButton");
         Assert.Equal(2, gear.supportEquip.Count);
+        Assert.Equal("", Play.Find("auxEquipTwoName").GetComponent<TextMeshProUGUI>().text);
 
         play.Run("select Primary_Weapon_Dropdown 0", "select Aux_Support_One_Dropdown 0", "click Equipment_Screen ResetButton");
         Assert.Equal("HMG", Chosen("Primary Weapon Dropdown"));

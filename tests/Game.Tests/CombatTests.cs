@@ -164,6 +164,10 @@ public class CombatTests
         short rounds = Play.Actor(hunter).primaryWeapon.magazineRounds;
         play.Run("wait 200");
         Assert.True(Vector3.Distance(hunter.transform.position, Play.Player.transform.position) < range);
+        // Within three quarters of its range the hunter stops closing in.
+        for (int i = 0; i < 300 && Vector3.Distance(hunter.transform.position, Play.Player.transform.position) >= range * 0.75f; i++) play.Run("wait 1");
+        play.Run("wait 2");
+        Assert.Equal(Vector2.zero, hunter.GetComponent<Rigidbody2D>().velocity);
         Assert.True(Play.Actor(hunter).primaryWeapon.magazineRounds < rounds);
 
         Play.Place(hunter, Play.Player.transform.position + new Vector3(0, range * 2.6f, 0));
