@@ -14,7 +14,7 @@ public class BattleMaster : MonoBehaviour
     public static GameObject playerBattleToken;
     public List<TactObjective> objectives = new List<TactObjective>();
     public Dictionary<string, CombatFaction> battlefieldFactions = new Dictionary<string, CombatFaction>();
-    public Dictionary<GameObject, SquadPosition> trooopers = new Dictionary<GameObject, SquadPosition>();
+    public Dictionary<GameObject, SquadPosition> troopers = new Dictionary<GameObject, SquadPosition>();
     public List<GameObject> bullets = new List<GameObject>();
     public List<GameObject> casings = new List<GameObject>();
     public List<GameObject> beamEffects = new List<GameObject>();
@@ -169,7 +169,7 @@ public class BattleMaster : MonoBehaviour
 
             // Adding the same object twice would throw; each iteration makes a new one so keys
             // stay distinct.
-            trooopers.Add(hostile, enemySquad.positions[j]);
+            troopers.Add(hostile, enemySquad.positions[j]);
             hostile.Activate();
 
         }
@@ -230,10 +230,10 @@ public class BattleMaster : MonoBehaviour
     bool FledCombat()
     {
         float edgeMargin = 2f;
-        float poi = this.battleField.GetComponent<Battlefield>().mapSize;
-        float poi2 = Mathf.Sqrt(Mathf.Pow(poi, 2) + Mathf.Pow(poi, 2));
-        poi2 = poi2 / 2;
-        if (Common.ReportDistance(playerBattleToken.transform.position, new Vector2(poi/2, poi/2)) >= poi2 + edgeMargin)
+        float mapSize = this.battleField.GetComponent<Battlefield>().mapSize;
+        float halfDiagonal = Mathf.Sqrt(Mathf.Pow(mapSize, 2) + Mathf.Pow(mapSize, 2));
+        halfDiagonal = halfDiagonal / 2;
+        if (Common.ReportDistance(playerBattleToken.transform.position, new Vector2(mapSize/2, mapSize/2)) >= halfDiagonal + edgeMargin)
         {
             return true;
         }
@@ -346,10 +346,10 @@ public class BattleMaster : MonoBehaviour
     /// </summary>
     float CenterDistance()
     {
-        float poi = this.battleField.GetComponent<Battlefield>().mapSize;
-        float poi2 = Mathf.Sqrt(Mathf.Pow(poi, 2) + Mathf.Pow(poi, 2));
-        poi2 = poi2 / 2;
-        return Common.ReportDistance(playerBattleToken.transform.position, new Vector2(poi/2, poi/2)) + poi2;
+        float mapSize = this.battleField.GetComponent<Battlefield>().mapSize;
+        float halfDiagonal = Mathf.Sqrt(Mathf.Pow(mapSize, 2) + Mathf.Pow(mapSize, 2));
+        halfDiagonal = halfDiagonal / 2;
+        return Common.ReportDistance(playerBattleToken.transform.position, new Vector2(mapSize/2, mapSize/2)) + halfDiagonal;
         
     }
 

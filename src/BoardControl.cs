@@ -179,17 +179,17 @@ public class BoardControl : MonoBehaviour
 
         // Every party of every subfaction under "Great Faction" gets a token; the one named like
         // the player party is built as the player's.
-        foreach (Subfaction stuff in Master.staticMaster.campaignMaster.factionsDict["Great Faction"].subfactions.Values)
+        foreach (Subfaction subfaction in Master.staticMaster.campaignMaster.factionsDict["Great Faction"].subfactions.Values)
         {
-            foreach (CampaignParty partStuff in stuff.armies.Values)
+            foreach (CampaignParty party in subfaction.armies.Values)
             {
-                if (partStuff.partyName != Master.staticMaster.campaignMaster.playerParty.partyName)
+                if (party.partyName != Master.staticMaster.campaignMaster.playerParty.partyName)
                 {
-                    partStuff.InstantiateSelf(false);
+                    party.InstantiateSelf(false);
                 }
                 else
                 {
-                    partStuff.InstantiateSelf(true);
+                    party.InstantiateSelf(true);
                 }
             }
         }

@@ -57,13 +57,13 @@ public static class Common
     //--------------------------------------------------------
     public static float ReportDistance(Vector2 pointA, Vector2 pointB)
     {
-        float directory0 = pointA.x; //returned x value from the first vector
-        float directory1 = pointB.x; //returned x value from the second vector
-        float directory2 = pointA.y; //returned y value from the first vector
-        float directory3 = pointB.y; //returned y value from the second vector
+        float ax = pointA.x; //returned x value from the first vector
+        float bx = pointB.x; //returned x value from the second vector
+        float ay = pointA.y; //returned y value from the first vector
+        float by = pointB.y; //returned y value from the second vector
         // This is plain Euclidean distance. For example, (0,0) to (3,4) gives 5.
-        float outgoingDist = Mathf.Sqrt((directory0 - directory1) * (directory0 - directory1) +
-                                        (directory2 - directory3) * (directory2 - directory3));
+        float outgoingDist = Mathf.Sqrt((ax - bx) * (ax - bx) +
+                                        (ay - by) * (ay - by));
         return outgoingDist;
     }
     public static float ReportDistance(GameObject pointA, GameObject pointB)

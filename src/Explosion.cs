@@ -45,16 +45,16 @@ public class Explosion : MonoBehaviour
 
         // hostObject must carry an Unguided component, which supplies the weapon and shooter for
         // the damage.
-        Weapon altWeapon = hostObject.GetComponent<Unguided>().hostWeapon;
-        CombatEntity shootah = hostObject.GetComponent<Unguided>().shooter;
+        Weapon hostWeapon = hostObject.GetComponent<Unguided>().hostWeapon;
+        CombatEntity shooter = hostObject.GetComponent<Unguided>().shooter;
 
         Collider2D[] hits = Physics2D.OverlapCircleAll(rangeOrigin, rangeRadius);
         var struck = new System.Collections.Generic.List<MonoControl>();
-        foreach (Collider2D uName in hits)
+        foreach (Collider2D hit in hits)
         {
-            if (uName.gameObject.Control() != null && Common.TryAdd(uName.gameObject.Control(), struck))
+            if (hit.gameObject.Control() != null && Common.TryAdd(hit.gameObject.Control(), struck))
             {
-                uName.gameObject.Control().actor.GetHit(altWeapon, shootah);
+                hit.gameObject.Control().actor.GetHit(hostWeapon, shooter);
             }
         }
     }

@@ -128,7 +128,7 @@ public class SceneControl : MonoBehaviour
     {
       // Read before the scale change, because the ship is placed over the active planet's board
       // location.
-      Vector3 vecizzle = BoardControl.VectorFromAddress(staticMaster.campaignMaster.activePlanet.planetLoc);
+      Vector3 shipPosition = BoardControl.VectorFromAddress(staticMaster.campaignMaster.activePlanet.planetLoc);
       Master.SetScale(GameScale.Space);
       SceneFadeEffect();
       SolarHandler.ShowHideSolar(true);
@@ -137,7 +137,7 @@ public class SceneControl : MonoBehaviour
       staticMaster.playerTokenTrue.SetActive(false);
       staticMaster.campaignMaster.playerParty.hostPlanet = "space";
 
-      SolarHandler.playerShipTrue.transform.position = vecizzle;
+      SolarHandler.playerShipTrue.transform.position = shipPosition;
       SolarHandler.playerShipTrue.transform.Translate(0f, 0f, -1f);
       SolarHandler.playerShipTrue.SetActive(true);
     }

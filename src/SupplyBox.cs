@@ -40,24 +40,24 @@ public class SupplyBox : MonoBehaviour
     /// Passing false hides the sensor, disables the collider and freezes physics so the box can be
     /// held without colliding; true restores all three.
     /// </summary>
-    public void SetFunctional(bool yayNay)
+    public void SetFunctional(bool onOff)
     {
-        BoxCollider2D cremaster = gameObject.GetComponent<BoxCollider2D>();
-        Rigidbody2D forkLift = gameObject.GetComponent<Rigidbody2D>();
+        BoxCollider2D boxCollider = gameObject.GetComponent<BoxCollider2D>();
+        Rigidbody2D body = gameObject.GetComponent<Rigidbody2D>();
 
-        if (!yayNay)
+        if (!onOff)
         {
             sensor.SetActive(false);
-            cremaster.enabled = false;
-            forkLift.isKinematic = true;
-            mayCarry = yayNay;
+            boxCollider.enabled = false;
+            body.isKinematic = true;
+            mayCarry = onOff;
         }
         else
         {
             sensor.SetActive(true);
-            cremaster.enabled = true;
-            forkLift.isKinematic = false;
-            mayCarry = yayNay;
+            boxCollider.enabled = true;
+            body.isKinematic = false;
+            mayCarry = onOff;
         }
     }
 
