@@ -109,7 +109,7 @@ public class AI : MonoBehaviour
 
                 // Keeps closing in while at or beyond three quarters of range, so with range 10 it
                 // stops pushing at 7.5.
-                if(Vector3.Distance(this.gameObject.transform.position, targetLocation) >= -0 + activeWeapon.range*0.75)
+                if(Vector3.Distance(this.gameObject.transform.position, targetLocation) >= activeWeapon.range*0.75)
                 {
                     LookAtTarget();
                     BeelineToTarget();
@@ -132,7 +132,7 @@ public class AI : MonoBehaviour
             // Moves along local up by speed times frame time, matching the facing set just above.
             this.gameObject.transform.Translate(new Vector3(0,Time.deltaTime * speed, 0));
             // Command ends within a quarter of range, 2.5 units for range 10.
-            if (Vector3.Distance(this.gameObject.transform.position, targetLocation) < -0 + actor.primaryWeapon.range*0.25) {
+            if (Vector3.Distance(this.gameObject.transform.position, targetLocation) < actor.primaryWeapon.range*0.25) {
                 sendTo = false;}
         }
     }
@@ -140,7 +140,7 @@ public class AI : MonoBehaviour
     void LoseTarget()
     {
         //if it has focused on a main target, and it's too far away, then give up
-        if (mainObjective.hostileFocus != null && Vector3.Distance(mainObjective.hostileFocus.transform.position, this.gameObject.transform.position) >= -0 + actor.primaryWeapon.range * 2.5)
+        if (mainObjective.hostileFocus != null && Vector3.Distance(mainObjective.hostileFocus.transform.position, this.gameObject.transform.position) >= actor.primaryWeapon.range * 2.5)
         {
             mainObjective.hostileFocus = null;
         }

@@ -86,6 +86,6 @@ public class Armor
     public float DamagePercent()
     {
         // If the maximum is 0, this gives NaN or Infinity.
-        return (float)(durability[0] / durability[1]);
+        return durability[0] / durability[1];
     }
 }

@@ -24,8 +24,8 @@ public class Battlefield : MonoBehaviour
     public void BuildBattlefield(float terrainJaggedness, float coverJaggedness, ushort mapSize){
         
         // Random offsets move each battle to a different part of the noise so every map differs.
-        float seedX = (float)(UnityEngine.Random.Range(0f,1000f));
-        float seedY = (float)(UnityEngine.Random.Range(0f,1000f));
+        float seedX = UnityEngine.Random.Range(0f,1000f);
+        float seedY = UnityEngine.Random.Range(0f,1000f);
         GameObject battleTerrain = new GameObject("Terrain Tiles");
         GameObject battleCover = new GameObject("Cover Objects");
 
@@ -35,12 +35,12 @@ public class Battlefield : MonoBehaviour
         {
             for (float j=0f; j  < mapSize; j += 0.32f)
             {
-                float chamberX = (float)((i + seedX) / (terrainJaggedness));
+                float chamberX = (i + seedX) / terrainJaggedness;
                 // Both terrain axes use seedX; seedY is used only for the cover field.
-                float chamberY = (float)((j + seedX) / (terrainJaggedness));
+                float chamberY = (j + seedX) / terrainJaggedness;
 
-                float chamberCoverX = (float)((i + seedY) / (coverJaggedness));
-                float chamberCoverY = (float)((j + seedY) / (coverJaggedness));
+                float chamberCoverX = (i + seedY) / coverJaggedness;
+                float chamberCoverY = (j + seedY) / coverJaggedness;
 
                 // Perlin output is roughly 0 to 1 and is split into thirds for light, mid and dark
                 // tiles.

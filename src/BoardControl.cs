@@ -311,8 +311,8 @@ public class BoardControl : MonoBehaviour
     /// </summary>
     public static List<WorldTile> PlanetMapGenesis()
     {
-        float startLvlX = (float)UnityEngine.Random.Range(0.0f, 1000.0f);
-        float startElevX = (float)UnityEngine.Random.Range(0.0f, 1000.0f);
+        float startLvlX = UnityEngine.Random.Range(0.0f, 1000.0f);
+        float startElevX = UnityEngine.Random.Range(0.0f, 1000.0f);
         float levelMod = 10f, elevationMod = 7f;
 
         // Create List

@@ -40,7 +40,7 @@ public class Unguided : MonoBehaviour, IRecycle
     {
         // The round moves along its local up axis, so its rotation sets the direction; speed is
         // velocity in units per second.
-        gameObject.transform.Translate(new Vector3((0), Time.deltaTime * hostWeapon.velocity, 0));
+        gameObject.transform.Translate(new Vector3(0, Time.deltaTime * hostWeapon.velocity, 0));
     }
     private void OnDestroy()
     {
