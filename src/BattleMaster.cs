@@ -318,7 +318,7 @@ public class BattleMaster : MonoBehaviour
         switch (originWeapon.bulletReference)
         {
             case "infantry beam":
-            GameObject infEffect = Instantiate(staticBattleMaster.beamEffects[0]);
+            Instantiate(staticBattleMaster.beamEffects[0]);
             break;
             default:
             break;

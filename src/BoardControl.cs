@@ -276,7 +276,6 @@ public class BoardControl : MonoBehaviour
         buildingSystemName = outgoingSystem.systemName;
 
         ushort planetCount = (ushort)Common.Roll(planetMin, planetMax);
-        string starter = buildingSystemName;
         NameGenerator.LetterType exclusiveAlign = NameGenerator.LetterType.hebrew;
         if (Common.CoinFlip())
         {
@@ -284,7 +283,7 @@ public class BoardControl : MonoBehaviour
         }
         for (ushort k = 0; k < planetCount; k++)
         {
-            Planet newPlanet = PlanetGenesis(k, starter, exclusiveAlign);
+            Planet newPlanet = PlanetGenesis(k, buildingSystemName, exclusiveAlign);
             // planetsList is keyed by planet name, so two planets that get the same letter
             // modifier would make Add throw.
             outgoingSystem.planetsList.Add(newPlanet.planetName, newPlanet);

@@ -81,8 +81,7 @@ public class CombatEntity
             // Armor with less than 1 durability is skipped, so its reduction no longer applies.
             if (armor.durability[0] >= 1f)
             {
-                float hitClean = armor.TakeDamage(damageIn);
-                return hitClean;
+                return armor.TakeDamage(damageIn);
             }
             else
             {

@@ -62,14 +62,12 @@ public static class Common
         float ay = pointA.y; //returned y value from the first vector
         float by = pointB.y; //returned y value from the second vector
         // This is plain Euclidean distance. For example, (0,0) to (3,4) gives 5.
-        float outgoingDist = Mathf.Sqrt((ax - bx) * (ax - bx) +
-                                        (ay - by) * (ay - by));
-        return outgoingDist;
+        return Mathf.Sqrt((ax - bx) * (ax - bx) +
+                          (ay - by) * (ay - by));
     }
     public static float ReportDistance(GameObject pointA, GameObject pointB)
     {
-        float outgoingDist = ReportDistance(pointA.transform.position, pointB.transform.position);
-        return outgoingDist;
+        return ReportDistance(pointA.transform.position, pointB.transform.position);
     }
 
     //-------------------------------------------------------

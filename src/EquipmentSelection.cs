@@ -52,8 +52,7 @@ public class EquipmentSelection : MonoBehaviour
     /// </summary>
     private Loadout DebugPlayerImport()
     {
-        Loadout toBack = Master.staticMaster.campaignMaster.playerCharacter.combatGear;
-        return toBack;
+        return Master.staticMaster.campaignMaster.playerCharacter.combatGear;
     }
 
     private void SetLists()

@@ -140,13 +140,11 @@ public static class Extensions {
 	public static T RandomThing<T>(this List<T> listIn) {
 		// Roll's result is used directly as an index, so it must fall in the range 0 to Count - 1.
 		// The count is cast to ushort.
-		ushort tempListLength = Common.Roll((ushort)listIn.Count);
-		return listIn[tempListLength];
+		return listIn[Common.Roll((ushort)listIn.Count)];
 	}
 
 	public static T RandomThing<T>(this T[] arrayIn) {
-		int tempListLength = arrayIn.Length;
-		return arrayIn[(Common.Roll((ushort)tempListLength))];
+		return arrayIn[Common.Roll((ushort)arrayIn.Length)];
 	}
 	public static Value RandomThing<Key, Value>(this Dictionary<Key, Value> dictionaryIn) {
 		return ListValues(dictionaryIn).RandomThing();

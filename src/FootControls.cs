@@ -179,10 +179,6 @@ public class FootControls : MonoBehaviour {
 					}
 				} else if (gameObject.Control().interactObject == null) {
 					if (gameObject.Control().carriedObject != null) {
-						if (gameObject.Control().interactObject != null) {
-							var temp = gameObject.Control().interactObject.Control().actor.archetype;
-						}
-
 						DropObject();
 					}
 				}

@@ -18,9 +18,6 @@ public class TileScripting : MonoBehaviour
 
     private void BasicRenderTile()
     {
-        SpriteRenderer renderer = gameObject.GetComponent<SpriteRenderer>();
-
-
         // Elevation is bucketed in steps of twenty into five grey levels, higher ground lighter.
         // Example: 65 falls in the 60 to 79 band and gets index 3.
         if (assignedTile.elevation >= 80)
@@ -52,9 +49,6 @@ public class TileScripting : MonoBehaviour
     /// </summary>
     private void RenderTile()
     {
-        SpriteRenderer renderer = gameObject.GetComponent<SpriteRenderer>();
-
-
         if (assignedTile.elevation >= 80)
         {
             display.material.color = Color.white;
