@@ -387,11 +387,9 @@ public class BoardControl : MonoBehaviour
 
     void BufferedReposition(GameObject thingy, Address serializedPos, ushort inputBuffer)
     {
-        float stepRate = .32f;
-
         // The offset multiplies the position rather than adding to it, so a buffer of 0 puts the
         // object at the origin.
-        float offset = inputBuffer * regionSize * stepRate;
+        float offset = inputBuffer * regionSize * pixelSteps;
 
         thingy.transform.position = (Vector2)VectorFromAddress(serializedPos) * offset;
     }
