@@ -157,12 +157,12 @@ public class CampaignMaster
         Common.RollTen();
         Faction player = new Faction();
         player.factionTrueName = "Great Faction";
-        Subfaction playySubfaction = new Subfaction();
-        playySubfaction.subfactionTrueName = "Player";
-        playySubfaction.isPlayerSub = true;
+        Subfaction playerSub = new Subfaction();
+        playerSub.subfactionTrueName = "Player";
+        playerSub.isPlayerSub = true;
         // Subfactions are keyed by subfactionTrueName, and other code looks them up by these exact
         // strings, such as "Player" in PlayerGenesis.
-        player.subfactions.Add(playySubfaction.subfactionTrueName, playySubfaction);
+        player.subfactions.Add(playerSub.subfactionTrueName, playerSub);
         Subfaction medicSubfaction = new Subfaction();
         medicSubfaction.subfactionTrueName = "Medics";
         player.subfactions.Add(medicSubfaction.subfactionTrueName, medicSubfaction);
